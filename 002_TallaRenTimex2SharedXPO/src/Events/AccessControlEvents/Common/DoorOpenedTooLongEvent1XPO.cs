@@ -1,0 +1,103 @@
+namespace TallaRen.Timex2.Shared.XPO.Events.AccessControlEvents.Common
+{
+    /// <summary>
+    /// 16726017 - Дверь долго открыта
+    /// </summary>
+    [RealtimeDeviceEvent("Source")]
+
+    public sealed class DoorOpenedTooLongEvent1XPO : Event1XPO
+    {
+        #region Handlers For Overrides
+
+
+        #endregion
+
+        #region On Loaded
+
+        #endregion
+
+        #region Ctors
+
+        public DoorOpenedTooLongEvent1XPO(DevExpress.Xpo.Session session)
+            : base(session)
+        {
+        }
+
+        #endregion
+
+        #region Properties
+
+        private Timex2.Shared.XPO.Source.SourceXPO source;
+        public Timex2.Shared.XPO.Source.SourceXPO Source
+        {
+            get
+            {
+                return source;
+            }
+            set
+            {
+                SetPropertyValue("Device", ref source, value);
+            }
+
+        }
+
+        /// <summary>
+        /// SourceV and TimeUTCV let code that holds only an Event1XPO read this event's source and
+        /// time.
+        /// </summary>
+        public override TallaRen.Timex2.Shared.XPO.Source.SourceXPO SourceV
+        {
+            get
+            {
+                return Source;
+            }
+        }
+
+        private System.Nullable<System.DateTime> timeUTC;
+        /// <summary>
+        /// This is a unique index over TimeUTC and Source: only one door-open-too-long record may
+        /// exist per source and instant. A duplicate report fails on commit.
+        /// </summary>
+        [DevExpress.Xpo.Indexed("Source", Unique = true)]
+        public System.Nullable<System.DateTime> TimeUTC
+        {
+            get
+            {
+                return this.timeUTC;
+            }
+            set
+            {
+                SetPropertyTimeUTC(ref this.timeUTC, value);
+            }
+        }
+        public override System.Nullable<System.DateTime> TimeUTCV
+        {
+            get
+            {
+                return TimeUTC;
+            }
+        }
+        #endregion
+
+        #region Methods
+
+        #region TypeV
+
+        public override string TypeV
+        {
+            get { return "DoorOpenedTooLong"; }
+        }
+        #endregion
+
+        /// <summary>
+        /// Converts timeInTZ from tz to UTC through the base helper, writes the backing field and
+        /// returns this for chaining.
+        /// </summary>
+        public DoorOpenedTooLongEvent1XPO SetTZAndTimeInTZ(TallaRen.Timex2.Shared.XPO.TimeZoneXPO tz, System.DateTime timeInTZ)
+        {
+            SetTZAndTimeInTZ(ref timeUTC, tz, timeInTZ);
+            return this;
+        }
+        #endregion
+    }
+}

@@ -1,0 +1,100 @@
+namespace TallaRen.Timex2.Shared.XPO.Events.AccessControlEvents.Common
+{
+	/// <summary>
+	/// 16505637 - Дверь открыта по времени
+	///	событие формируется  если дверь было переведено в режим  Открыта согласно графику работы, заложенному в ПО
+	/// </summary>
+	[RealtimeDeviceEvent("Source")]
+	
+	public sealed class DoorUnblockedByTimeZoneEvent1XPO : Event1XPO
+	{
+		#region Handlers For Overrides
+
+
+		#endregion
+
+		#region On Loaded
+
+		#endregion
+
+		#region Ctors
+
+		public DoorUnblockedByTimeZoneEvent1XPO(DevExpress.Xpo.Session session)
+			: base(session)
+		{
+		}
+
+		#endregion
+
+		#region Properties
+
+		private Timex2.Shared.XPO.Source.SourceXPO source;
+		public Timex2.Shared.XPO.Source.SourceXPO Source
+		{
+			get
+			{
+				return source;
+			}
+			set
+			{
+				SetPropertyValue("Device", ref source, value);
+			}
+		
+		}
+
+		public override TallaRen.Timex2.Shared.XPO.Source.SourceXPO SourceV
+		{
+			get
+			{
+				return Source;
+			}
+		}
+		
+		private System.Nullable<System.DateTime> timeUTC;
+		/// <summary>
+		/// This is a unique index over TimeUTC and Source. The store accepts one schedule-unlock
+		/// record per source and instant, and a repeat of the same moment fails on commit.
+		/// </summary>
+		[DevExpress.Xpo.Indexed("Source", Unique = true)]
+		public System.Nullable<System.DateTime> TimeUTC
+		{
+			get
+			{
+				return this.timeUTC;
+			}
+			set
+			{
+				SetPropertyTimeUTC(ref this.timeUTC, value);
+			}
+		}
+		public override System.Nullable<System.DateTime> TimeUTCV
+		{
+			get
+			{
+				return TimeUTC;
+			}
+		}
+		#endregion
+
+		#region Methods
+
+		#region TypeV
+
+		public override string TypeV
+		{
+			get { return "DoorUnblockedByTimeZone"; }
+		}
+		#endregion
+
+		/// <summary>
+		/// Converts timeInTZ from tz to UTC through the base helper, writes the backing field and
+		/// returns this for chaining.
+		/// </summary>
+		public DoorUnblockedByTimeZoneEvent1XPO SetTZAndTimeInTZ(TallaRen.Timex2.Shared.XPO.TimeZoneXPO tz, System.DateTime timeInTZ)
+		{
+			SetTZAndTimeInTZ(ref timeUTC, tz, timeInTZ);
+			return this;
+		}
+		#endregion
+	}
+}

@@ -1,0 +1,30 @@
+using System;
+using DevExpress.Xpo;
+using DevExpress.Data.Filtering;
+namespace TallaRen.Timex2.Shared.XPO
+{
+    public class GeneralSettingsXPO : XPObject
+    {
+        /// <summary>
+        /// Empty criteria returns the first settings record, or null when none exists yet.
+        /// </summary>
+        public static GeneralSettingsXPO Find(Session session)
+        {
+            return session.FindObject<GeneralSettingsXPO>(CriteriaOperator.Parse(String.Empty));
+        }
+
+        public GeneralSettingsXPO(Session session) 
+            : base(session)
+        {
+
+        }
+
+        private int operationsVisibleSpan;
+        public int OperationsVisibleSpanOfDays
+        {
+            get { return operationsVisibleSpan; }
+            // The stored property name differs from the public name; keep this string as it is.
+            set { SetPropertyValue("OperationsVisibleSpan", ref operationsVisibleSpan, value); }
+        }
+    }
+}
