@@ -9,7 +9,7 @@ namespace TallaRen.GalnoRen.ZalmefenCommon.Support
     /// Installs process-wide crash handling: logs unhandled errors and shows a report form, falling
     /// back to a message box if that fails.
     /// </summary>
-    class Bugs
+    public class Bugs
     {
         public static void CatchException(
            )
