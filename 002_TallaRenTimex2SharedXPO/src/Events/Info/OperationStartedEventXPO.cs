@@ -4,7 +4,6 @@ using DevExpress.Xpo;
 using TallaRen.Timex2.Shared.XPO.Source;
 using TallaRen.Timex2.Shared.Convertors;
 using TallaRen.Timex2.Shared.XPO.Operation;
-using Gurock.SmartInspect;
 
 namespace TallaRen.Timex2.Shared.XPO.Events.Info
 {

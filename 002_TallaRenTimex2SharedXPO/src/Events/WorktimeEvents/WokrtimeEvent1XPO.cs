@@ -5,8 +5,6 @@ using DevExpress.Xpo;
 using TallaRen.Timex2.Shared.XPO.Source;
 using TallaRen.Timex2.Shared.XPO.Source.TochkiRegistracii;
 using TallaRen.Timex2.Shared.CommonClasses;
-using TallaRen.Timex2.Shared.CommonClasses.RealTimeEvents;
-using TallaRen.Timex2.Shared.XPO.Process;
 
 namespace TallaRen.Timex2.Shared.XPO.Events.WorktimeEvents
 {

@@ -16,7 +16,6 @@ namespace TallaRen.Timex2.Shared.XPO.Source.Devices
     using TallaRen.Timex2.Shared.XPO.Operation;
     using TallaRen.Timex2.Shared.XPO.Events;
     using TallaRen.Timex2.Shared.XPO.Source.TochkiRegistracii;
-    using TallaRen.Timex2.Shared.XPO.Source.Grafiki;
 
     [SuppressMessage("Microsoft.Design", "CA1063: ImplementIDisposableCorrectly", Justification = "Using base-function.")]
     public class Device1XPO : SourceXPO
@@ -1651,7 +1650,7 @@ namespace TallaRen.Timex2.Shared.XPO.Source.Devices
                            (pod) => this.PunktiDostupa.Contains(pod.PunktDostupa2)))
                 .ToList();
 
-            var skud = new InOperator("UrovenDostupa", pods);
+            CriteriaOperator skud = new InOperator("UrovenDostupa", pods);
 
             if (this.TypeInfo.FAvailableTA)
             {

@@ -6,8 +6,6 @@ using DevExpress.Xpo;
 using TallaRen.Timex2.Shared.XPO.Source.Devices;
 using DevExpress.Data.Filtering;
 using TallaRen.Timex2.Shared.XPO.Source.Operator;
-using DevExpress.XtraBars;
-using DevExpress.Utils.About;
 
 namespace TallaRen.Timex2.Shared.XPO.Source.Operator
 {

@@ -2,7 +2,6 @@ using System;
 
 using DevExpress.Xpo;
 
-using TallaRen.Timex2.Classes;
 using TallaRen.Timex2.Shared.XPO.Source;
 using TallaRen.Timex2.Shared.CommonClasses;
 

@@ -4,8 +4,6 @@ using DevExpress.Xpo;
 
 using TallaRen.Timex2.Shared.XPO.Source;
 using TallaRen.Timex2.Shared.CommonClasses;
-using TallaRen.Timex2.Classes;
-using TallaRen.Timex2.Shared.CommonClasses.RealTimeEvents;
 
 namespace TallaRen.Timex2.Shared.XPO.Events.AccessControlEvents.DostupRazreshen
 {

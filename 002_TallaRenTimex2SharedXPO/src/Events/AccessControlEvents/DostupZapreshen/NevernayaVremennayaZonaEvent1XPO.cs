@@ -4,8 +4,6 @@ using DevExpress.Xpo;
 
 using TallaRen.Timex2.Shared.XPO.Source;
 using TallaRen.Timex2.Shared.CommonClasses;
-using TallaRen.Timex2.Shared.CommonClasses.RealTimeEvents;
-using TallaRen.Timex2.Classes;
 
 namespace TallaRen.Timex2.Shared.XPO.Events.AccessControlEvents.DostupZapreshen
 {

@@ -3,10 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using TallaRen.Timex2.Shared.XPO.Source.TochkiRegistracii;
 using DevExpress.Xpo;
-using TallaRen.Timex2.Shared.XPO.Source.Locations;
-using TallaRen.Timex2.Shared.XPO.Source.Groups;
 using TallaRen.Timex2.Shared.XPO.Source.PunktiDostupa;
-using TallaRen.Timex2.Shared.XPO.Source.Modules.WorkShifts;
 namespace TallaRen.Timex2.Shared.XPO.Source.Devices.Sagem {
     /// <summary>
     /// Sagem terminal: exposes only its own Sagem registration points as sources, with no access

@@ -58,7 +58,7 @@ namespace TallaRen.Timex2.Shared.XPO.Source.Devices.ZKSoftware {
             get
             {
                 // Realtime use needs a TCP/IP connection; serial connections never qualify.
-                if (ActiveConnectionType == ZKConnection1eType.tcpip)
+                if (ActiveConnectionType == DeviceConnectionType.Ethernet)
                 {
                     // These models are excluded from realtime even over TCP/IP, and the base
                     // conditions must also hold.

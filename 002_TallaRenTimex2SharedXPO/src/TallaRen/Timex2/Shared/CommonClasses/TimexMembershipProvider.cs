@@ -3,7 +3,7 @@ using System.Collections.Specialized;
 using System.Web.Security;
 using TallaRen.Timex2.Shared;
 using System.Data.SqlClient;
-using TallaRen.ZalmefenCommon;
+using TallaRen.GalnoRen.ZalmefenCommon;
 using System.Configuration.Provider;
 using System.Web;
 using System.Data.SqlTypes;

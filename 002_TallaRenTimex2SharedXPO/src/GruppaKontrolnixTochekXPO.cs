@@ -1,0 +1,28 @@
+using DevExpress.Xpo;
+
+namespace TallaRen.Timex2.Shared.XPO
+{
+    /// <summary>
+    /// Group of control points assigned to employees; a pass through one of its points is marked
+    /// as a control-point pass.
+    /// </summary>
+    public sealed class GruppaKontrolnixTochekXPO : XPObject
+    {
+        private string name;
+
+        public GruppaKontrolnixTochekXPO(Session session)
+            : base(session)
+        {
+        }
+
+        public string Name { get { return name; } set { SetPropertyValue("Name", ref name, value); } }
+
+        [Association("GruppaKontrolnixTochek-KontolnieTochki"), Aggregated]
+        public XPCollection<KontrolnayaTochkaXPO> KontolnieTochki { get { return GetCollection<KontrolnayaTochkaXPO>("KontolnieTochki"); } }
+
+        public override string ToString()
+        {
+            return Name;
+        }
+    }
+}

@@ -1,0 +1,46 @@
+using DevExpress.Xpo;
+
+namespace TallaRen.Timex2.Shared.XPO
+{
+    /// <summary>
+    /// Shift of work schedules, made of time intervals.
+    /// </summary>
+    public sealed class SmenaXPO : XPObject
+    {
+        private string name;
+
+        public SmenaXPO(Session session)
+            : base(session)
+        {
+        }
+
+        [Association("GrafikiRaboti-Smeni")]
+        public XPCollection<GrafikRabotiXPO> GrafikiRaboti { get { return GetCollection<GrafikRabotiXPO>("GrafikiRaboti"); } }
+
+        [Association("Smena-Intervali"), Aggregated]
+        public XPCollection<IntervalXPO> Intervali { get { return GetCollection<IntervalXPO>("Intervali"); } }
+
+        public string Name { get { return name; } set { SetPropertyValue("Name", ref name, value); } }
+
+        public override string ToString()
+        {
+            return Name;
+        }
+    }
+
+    /// <summary>
+    /// Time interval of a shift.
+    /// </summary>
+    public sealed class IntervalXPO : XPObject
+    {
+        private SmenaXPO smena;
+
+        public IntervalXPO(Session session)
+            : base(session)
+        {
+        }
+
+        [Association("Smena-Intervali")]
+        public SmenaXPO Smena { get { return smena; } set { SetPropertyValue("Smena", ref smena, value); } }
+    }
+}

@@ -1,0 +1,24 @@
+using System.Configuration;
+using TallaRen.GalnoRen.ZalmefenCommon;
+
+namespace TallaRen.Timex2.Shared.CommonClasses
+{
+    public sealed partial class TimexMembershipProvider
+    {
+        /// <summary>
+        /// Registry key (current user, encrypted values) holding the Timex database connection.
+        /// </summary>
+        private const string TimexRegistryKey = @"Software\TallaRen\Timex";
+
+        /// <summary>
+        /// Points the provider at the Timex database: the connection settings are loaded from the
+        /// secure registry and written into the base provider's private connection string field.
+        /// </summary>
+        private void ChangeToTimexConnectionString()
+        {
+            ConnectionProperties properties = new ConnectionProperties();
+            properties.LoadFromSecureRegistry(TimexRegistryKey);
+            SetField("connectionString", new ConnectionStringSettings(Name, properties.ConnectionString, "System.Data.SqlClient"));
+        }
+    }
+}
