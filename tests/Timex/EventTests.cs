@@ -1,0 +1,123 @@
+using System;
+using System.Linq;
+using DevExpress.Xpo;
+using TallaRen.Timex2.Shared.CommonClasses;
+using TallaRen.Timex2.Shared.XPO;
+using TallaRen.Timex2.Shared.XPO.Events;
+using TallaRen.Timex2.Shared.XPO.Events.AccessControlEvents.DostupRazreshen;
+using TallaRen.Timex2.Shared.XPO.Events.AccessControlEvents.DostupZapreshen;
+using TallaRen.Timex2.Shared.XPO.Events.WorktimeEvents;
+using TallaRen.Timex2.Shared.XPO.Source;
+using TallaRen.Timex2.Shared.XPO.Source.TochkiRegistracii;
+using Xunit;
+
+namespace Tests.Timex
+{
+    public class EventTests
+    {
+        public EventTests() { TimexData.EnsureRows(); }
+
+        static DostupRazreshenEvent1XPO Pass(Session uow, SourceXPO door, EmployerXPO emp, AuthType ident)
+        {
+            return new DostupRazreshenEvent1XPO(uow) { Source = door, Employer = emp, CardNum = 1234, Ident = ident, IsRealtime = true }
+                .SetTZAndTimeInTZ(TimexData.Yekaterinburg(uow), new DateTime(2020, 1, 1, 10, 0, 0));
+        }
+
+        // Job 7: an access event stored with its zone and read back with its derived texts.
+        [Fact]
+        public void AccessEventKeepsItsZoneTimeAndDescribesItself()
+        {
+            int oid;
+            using (var uow = new TimexUnitOfWork())
+            {
+                var ev = Pass(uow, new SourceXPO(uow) { Name = "Door" }, new EmployerXPO(uow) { LastName = "Ev" }, AuthType.Button);
+                uow.CommitChanges();
+                oid = ev.Oid;
+            }
+            using (var uow = new TimexUnitOfWork())
+            {
+                var ev = uow.GetObjectByKey<DostupRazreshenEvent1XPO>(oid);
+                Assert.Equal(new DateTime(2020, 1, 1, 5, 0, 0), ev.TimeUTC);
+                Assert.Equal(new DateTime(2020, 1, 1, 10, 0, 0), ev.TimeSource);
+                Assert.Equal("01.01.2020 05:00:00 (+5 ч)", ev.TimeUTC2LocalWithTimeZoneOffset);
+                Assert.Equal("Доступ разрешён", ev.TypeDescription);
+                Assert.Equal("DostupRazreshenEvent", ev.EvType.ID);
+                Assert.EndsWith("_Button_1234", ev.UniqueKey);
+                Assert.True((DateTime.UtcNow - ev.TimeServerUTC).TotalMinutes < 1);
+                Assert.Contains(new RealtimeEventCollection { Session = uow }, e => e.Oid == oid);
+            }
+        }
+
+        // Unique index over Employer, Source, TimeUTC, CardNum and Ident; DetailV by Ident flags.
+        [Fact]
+        public void DuplicateEventFailsTheCommitAndDetailFollowsTheIdentFlags()
+        {
+            using (var uow = new TimexUnitOfWork())
+            {
+                var door = new SourceXPO(uow) { Name = "Door" };
+                var emp = new EmployerXPO(uow) { LastName = "Dup" };
+                Pass(uow, door, emp, AuthType.Button);
+                Pass(uow, door, emp, AuthType.Button | (AuthType)2);
+                uow.CommitChangesWithConstraint();
+                Pass(uow, door, emp, AuthType.Button);
+                Assert.Throws<DevExpress.Xpo.ConstraintViolationException>(() => uow.CommitChangesWithConstraint());
+
+                var shluz = new NarushenieRejimaShluzaEventXPO(uow) { Ident = AuthType.Button | (AuthType)2 };
+                Assert.Equal("Кнопка выхода", shluz.DetailV);
+                shluz.Ident = (AuthType)2;
+                Assert.Null(shluz.DetailV);
+            }
+        }
+
+        // Job 13: the worktime event made for an employee passing a registration point.
+        [Fact]
+        public void WorktimeEventIsCreatedFromTheEmployeesAreaAndControlGroup()
+        {
+            int empOid, pointOid;
+            using (var uow = new TimexUnitOfWork())
+            {
+                var point = new TochkaRegistraciiXPO(uow) { Name = "Gate" };
+                var oblast = new OblastXPO(uow) { Name = "Hall" };
+                oblast.TochkiRegistracii.Add(point);
+                var area = new RabochayaOblastXPO(uow) { Name = "A" };
+                area.OblastiVxoda.Add(oblast);
+                var group = new GruppaKontrolnixTochekXPO(uow);
+                group.KontolnieTochki.Add(new KontrolnayaTochkaXPO(uow) { TochkaRegistracii = point });
+                var emp = new EmployerXPO(uow) { LastName = "Wt", OblastDostupa = area, GruppaKontrolnixTochek = group };
+                uow.CommitChanges();
+                empOid = emp.Oid; pointOid = point.Oid;
+            }
+            using (var uow = new TimexUnitOfWork())
+            {
+                var emp = uow.GetObjectByKey<EmployerXPO>(empOid);
+                var point = uow.GetObjectByKey<TochkaRegistraciiXPO>(pointOid);
+                Assert.Equal(WorktimeEvent1XPO.EEventType.Enter | WorktimeEvent1XPO.EEventType.ControlPoint, emp.GetWorktimeEventType(point));
+                var ev = WorktimeEvent1XPO.CreateByTochkaRegistraccii(uow, point, emp, new DateTime(2020, 2, 3, 9, 0, 0), TimexData.Yekaterinburg(uow), true);
+                Assert.Equal("Контрольная точка, A - Вход", ev.DetailV);
+                Assert.Equal("Hall", ev.Oblast.Name);
+                Assert.Equal(new DateTime(2020, 2, 3, 4, 0, 0), ev.TimeUTC);
+                Assert.Equal(pointOid + "_" + pointOid + "_-1", KeriWorktimeEvent1XPO.GetUniqueID(pointOid, point, null));
+            }
+        }
+
+        // No event for a plain pass or no employee; a point both in and out gives both parts.
+        [Fact]
+        public void WorktimeEventTypeBranches()
+        {
+            using (var uow = new TimexUnitOfWork())
+            {
+                var point = new TochkaRegistraciiXPO(uow) { Name = "Both" };
+                var oblast = new OblastXPO(uow);
+                oblast.TochkiRegistracii.Add(point);
+                var area = new RabochayaOblastXPO(uow) { Name = "B" };
+                area.OblastiVxoda.Add(oblast);
+                area.OblastiVixoda.Add(oblast);
+                var tz = TimeZoneXPO.GetLocal(uow);
+                Assert.Null(WorktimeEvent1XPO.CreateByTochkaRegistraccii(uow, point, new EmployerXPO(uow), DateTime.Now, tz));
+                Assert.Null(WorktimeEvent1XPO.CreateByTochkaRegistraccii(uow, point, null, DateTime.Now, tz));
+                var ev = WorktimeEvent1XPO.CreateByTochkaRegistraccii(uow, point, new EmployerXPO(uow) { OblastDostupa = area }, DateTime.Now, tz);
+                Assert.Equal("B - Вход, B - Выход", ev.DetailV);
+            }
+        }
+    }
+}
