@@ -66,7 +66,7 @@ namespace Example
             int oid;
             using (var uow = new TimexUnitOfWork())
             {
-                var hall = new OblastXPO(uow) { Name = "Hall" };
+                var hall = new OblastXPO(uow);
                 hall.TochkiRegistracii.Add(new TochkaRegistraciiXPO(uow) { Name = "Hall gate" });
                 uow.CommitChanges();
                 oid = hall.Oid;
@@ -75,12 +75,12 @@ namespace Example
             using (var uow = new TimexUnitOfWork())
             {
                 var byKey = uow.GetObjectByKey<OblastXPO>(oid);
-                found = $"same by criteria and key {ReferenceEquals(uow.FindObject<OblastXPO>(CriteriaOperator.Parse("Name = ?", "Hall")), byKey)}, points [{string.Join(",", byKey.TochkiRegistracii.Select(t => t.Name))}]";
+                found = $"same by criteria and key {ReferenceEquals(uow.FindObject<OblastXPO>(CriteriaOperator.Parse("Oid = ?", oid)), byKey)}, points [{string.Join(",", byKey.TochkiRegistracii.Select(t => t.Name))}]";
                 byKey.Delete();
                 uow.CommitChanges();
             }
             using (var uow = new TimexUnitOfWork())
-                return $"OblastXPO Oid {oid}; {found}; found after delete {uow.FindObject<OblastXPO>(CriteriaOperator.Parse("Name = ?", "Hall")) != null}";
+                return $"OblastXPO Oid {oid}; {found}; found after delete {uow.FindObject<OblastXPO>(CriteriaOperator.Parse("Oid = ?", oid)) != null}";
         }
 
         static string Events()
@@ -172,7 +172,7 @@ namespace Example
         {
             using (var uow = new TimexUnitOfWork())
             {
-                var office = new OblastXPO(uow) { Name = "Office" };
+                var office = new OblastXPO(uow);
                 office.TochkiRegistracii.Add(uow.GetObjectByKey<ZKDevice1XPO>(zkOid).ZKTochkiRegistracii[0]);
                 office.TochkiRegistracii.Add(uow.GetObjectByKey<SagemDevice1XPO>(sagemOid).SagemTochkiRegistracii[0]);
                 var area = new RabochayaOblastXPO(uow) { Name = "Office area" };

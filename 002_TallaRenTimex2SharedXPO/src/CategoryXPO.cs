@@ -30,10 +30,5 @@ namespace TallaRen.Timex2.Shared.XPO
 
         [Association("Categories-TimexOperatorSettings")]
         public TimexOperatorSettingsXPO TimexOperatorSettings { get { return timexOperatorSettings; } set { SetPropertyValue("TimexOperatorSettings", ref timexOperatorSettings, value); } }
-
-        public override string ToString()
-        {
-            return Name;
-        }
     }
 }

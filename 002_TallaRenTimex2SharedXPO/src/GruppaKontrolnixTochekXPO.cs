@@ -8,21 +8,12 @@ namespace TallaRen.Timex2.Shared.XPO
     /// </summary>
     public sealed class GruppaKontrolnixTochekXPO : XPObject
     {
-        private string name;
-
         public GruppaKontrolnixTochekXPO(Session session)
             : base(session)
         {
         }
 
-        public string Name { get { return name; } set { SetPropertyValue("Name", ref name, value); } }
-
         [Association("GruppaKontrolnixTochek-KontolnieTochki"), Aggregated]
         public XPCollection<KontrolnayaTochkaXPO> KontolnieTochki { get { return GetCollection<KontrolnayaTochkaXPO>("KontolnieTochki"); } }
-
-        public override string ToString()
-        {
-            return Name;
-        }
     }
 }

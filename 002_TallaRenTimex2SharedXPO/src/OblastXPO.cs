@@ -8,30 +8,15 @@ namespace TallaRen.Timex2.Shared.XPO
     /// </summary>
     public sealed class OblastXPO : XPObject
     {
-        private string name;
-
         public OblastXPO(Session session)
             : base(session)
         {
         }
 
-        public string Name { get { return name; } set { SetPropertyValue("Name", ref name, value); } }
-
         [Association("Oblast-TochkiRegistracii")]
         public XPCollection<TochkaRegistraciiXPO> TochkiRegistracii { get { return GetCollection<TochkaRegistraciiXPO>("TochkiRegistracii"); } }
 
-        [Association("RabochayaOblast-OblastiVxoda")]
-        public XPCollection<RabochayaOblastXPO> RabochieOblastiVxoda { get { return GetCollection<RabochayaOblastXPO>("RabochieOblastiVxoda"); } }
-
-        [Association("RabochayaOblast-OblastiVixoda")]
-        public XPCollection<RabochayaOblastXPO> RabochieOblastiVixoda { get { return GetCollection<RabochayaOblastXPO>("RabochieOblastiVixoda"); } }
-
         [Association("FilterControl-Oblasti")]
         public XPCollection<FilterControlXPO> FilterControls { get { return GetCollection<FilterControlXPO>("FilterControls"); } }
-
-        public override string ToString()
-        {
-            return Name;
-        }
     }
 }

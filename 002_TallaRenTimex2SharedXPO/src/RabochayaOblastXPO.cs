@@ -50,10 +50,5 @@ namespace TallaRen.Timex2.Shared.XPO
         {
             return OblastiVixoda.Any(oblast => oblast.TochkiRegistracii.Any(item => ReferenceEquals(item, tochka)));
         }
-
-        public override string ToString()
-        {
-            return Name;
-        }
     }
 }

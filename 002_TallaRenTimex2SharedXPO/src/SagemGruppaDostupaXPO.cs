@@ -16,14 +16,6 @@ namespace TallaRen.Timex2.Shared.XPO
         }
 
         #region Properties
-        private string name;
-        [System.ComponentModel.DXDisplayName(typeof(SagemGruppaDostupaXPO), "Timex", "Nazvanie")]
-        public string Name
-        {
-            get { return name; }
-            set { SetPropertyValue("Name", ref name, value); }
-        }
-
         private SagemDevice1XPO sagemDevice1;
         [Association("SagemDevice1-GruppaDostupa")]
         public SagemDevice1XPO SagemDevice1
@@ -45,10 +37,5 @@ namespace TallaRen.Timex2.Shared.XPO
             set { SetPropertyValue("SagemDevice", ref sagemDevice, value); }
         }
         #endregion
-
-        public override string ToString()
-        {
-            return Name;
-        }
     }
 }

@@ -7,25 +7,13 @@ namespace TallaRen.Timex2.Shared.XPO
     /// </summary>
     public sealed class SmenaXPO : XPObject
     {
-        private string name;
-
         public SmenaXPO(Session session)
             : base(session)
         {
         }
 
-        [Association("GrafikiRaboti-Smeni")]
-        public XPCollection<GrafikRabotiXPO> GrafikiRaboti { get { return GetCollection<GrafikRabotiXPO>("GrafikiRaboti"); } }
-
         [Association("Smena-Intervali"), Aggregated]
         public XPCollection<IntervalXPO> Intervali { get { return GetCollection<IntervalXPO>("Intervali"); } }
-
-        public string Name { get { return name; } set { SetPropertyValue("Name", ref name, value); } }
-
-        public override string ToString()
-        {
-            return Name;
-        }
     }
 
     /// <summary>

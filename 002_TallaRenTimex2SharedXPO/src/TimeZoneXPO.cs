@@ -26,14 +26,6 @@ namespace TallaRen.Timex2.Shared.XPO
             get { return timeZoneId; }
             set { SetPropertyValue("TimeZoneId", ref timeZoneId, value); }
         }
-
-        private string name;
-        [System.ComponentModel.DXDisplayName(typeof(TimeZoneXPO), "Timex", "Nazvanie")]
-        public string Name
-        {
-            get { return name; }
-            set { SetPropertyValue("Name", ref name, value); }
-        }
         #endregion
 
         /// <summary>
@@ -71,12 +63,7 @@ namespace TallaRen.Timex2.Shared.XPO
             var local = TimeZoneInfo.Local;
             return session.GetObjectsToSave().OfType<TimeZoneXPO>().FirstOrDefault(tz => tz.TimeZoneId == local.Id)
                    ?? session.FindObject<TimeZoneXPO>(new BinaryOperator("TimeZoneId", local.Id))
-                   ?? new TimeZoneXPO(session) { TimeZoneId = local.Id, Name = local.DisplayName };
-        }
-
-        public override string ToString()
-        {
-            return Name;
+                   ?? new TimeZoneXPO(session) { TimeZoneId = local.Id };
         }
     }
 }

@@ -8,22 +8,13 @@ namespace TallaRen.Timex2.Shared.XPO
     /// </summary>
     public sealed class UrovenDostupaXPO : XPObject
     {
-        private string name;
-
         public UrovenDostupaXPO(Session session)
             : base(session)
         {
         }
 
-        public string Name { get { return name; } set { SetPropertyValue("Name", ref name, value); } }
-
         [Association("UrovenDostupa-Podurovni"), Aggregated]
         public XPCollection<PodurovenDostupaXPO> Podurovni { get { return GetCollection<PodurovenDostupaXPO>("Podurovni"); } }
-
-        public override string ToString()
-        {
-            return Name;
-        }
     }
 
     /// <summary>

@@ -7,18 +7,9 @@ namespace TallaRen.Timex2.Shared.XPO
     /// </summary>
     public sealed class VremennayaZonaXPO : XPObject
     {
-        private string name;
-
         public VremennayaZonaXPO(Session session)
             : base(session)
         {
-        }
-
-        public string Name { get { return name; } set { SetPropertyValue("Name", ref name, value); } }
-
-        public override string ToString()
-        {
-            return Name;
         }
     }
 }

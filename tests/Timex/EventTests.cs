@@ -73,11 +73,11 @@ namespace Tests.Timex
         [Fact]
         public void WorktimeEventIsCreatedFromTheEmployeesAreaAndControlGroup()
         {
-            int empOid, pointOid;
+            int empOid, pointOid, oblastOid;
             using (var uow = new TimexUnitOfWork())
             {
                 var point = new TochkaRegistraciiXPO(uow) { Name = "Gate" };
-                var oblast = new OblastXPO(uow) { Name = "Hall" };
+                var oblast = new OblastXPO(uow);
                 oblast.TochkiRegistracii.Add(point);
                 var area = new RabochayaOblastXPO(uow) { Name = "A" };
                 area.OblastiVxoda.Add(oblast);
@@ -85,7 +85,7 @@ namespace Tests.Timex
                 group.KontolnieTochki.Add(new KontrolnayaTochkaXPO(uow) { TochkaRegistracii = point });
                 var emp = new EmployerXPO(uow) { LastName = "Wt", OblastDostupa = area, GruppaKontrolnixTochek = group };
                 uow.CommitChanges();
-                empOid = emp.Oid; pointOid = point.Oid;
+                empOid = emp.Oid; pointOid = point.Oid; oblastOid = oblast.Oid;
             }
             using (var uow = new TimexUnitOfWork())
             {
@@ -94,7 +94,7 @@ namespace Tests.Timex
                 Assert.Equal(WorktimeEvent1XPO.EEventType.Enter | WorktimeEvent1XPO.EEventType.ControlPoint, emp.GetWorktimeEventType(point));
                 var ev = WorktimeEvent1XPO.CreateByTochkaRegistraccii(uow, point, emp, new DateTime(2020, 2, 3, 9, 0, 0), TimexData.Yekaterinburg(uow), true);
                 Assert.Equal("Контрольная точка, A - Вход", ev.DetailV);
-                Assert.Equal("Hall", ev.Oblast.Name);
+                Assert.Equal(oblastOid, ev.Oblast.Oid);
                 Assert.Equal(new DateTime(2020, 2, 3, 4, 0, 0), ev.TimeUTC);
                 Assert.Equal(pointOid + "_" + pointOid + "_-1", KeriWorktimeEvent1XPO.GetUniqueID(pointOid, point, null));
             }

@@ -52,7 +52,7 @@ namespace Tests.Timex
                 UnsecureRegistry.SetValue(Registry.CurrentUser, TimexKey, "Lang", "ru");
                 Assert.Equal(1049, ResManager.LoadLangCodeFromRegistry());
             });
-            var attr = (DXDisplayNameAttribute)typeof(TimeZoneXPO).GetProperty("Name").GetCustomAttributes(typeof(DXDisplayNameAttribute), false).Single();
+            var attr = (DXDisplayNameAttribute)typeof(TallaRen.Timex2.Shared.XPO.Source.SourceXPO).GetProperty("Name").GetCustomAttributes(typeof(DXDisplayNameAttribute), false).Single();
             Assert.Equal("Название", attr.DisplayName);
         }
 
@@ -104,13 +104,16 @@ namespace Tests.Timex
                 var categories = new CategoriesXpoCollection { Session = uow };
                 var cat = categories.Single(c => c.Oid == catOid);
                 Assert.Empty(cat.Departments);
+                int depOid;
                 using (var other = new TimexUnitOfWork())
                 {
-                    other.GetObjectByKey<CategoryXPO>(catOid).Departments.Add(new DepartmentXPO(other) { Name = "D" });
+                    var dep = new DepartmentXPO(other);
+                    other.GetObjectByKey<CategoryXPO>(catOid).Departments.Add(dep);
                     other.CommitChanges();
+                    depOid = dep.Oid;
                 }
                 categories.Reload();
-                Assert.Equal("D", categories.Single(c => c.Oid == catOid).Departments.Single().Name);
+                Assert.Equal(depOid, categories.Single(c => c.Oid == catOid).Departments.Single().Oid);
             }
         }
     }

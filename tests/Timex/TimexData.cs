@@ -63,7 +63,7 @@ namespace Tests.Timex
         public static TimeZoneXPO Yekaterinburg(Session session)
         {
             return session.FindObject<TimeZoneXPO>(new BinaryOperator("TimeZoneId", "Asia/Yekaterinburg"))
-                   ?? new TimeZoneXPO(session) { TimeZoneId = "Asia/Yekaterinburg", Name = "UTC+5" };
+                   ?? new TimeZoneXPO(session) { TimeZoneId = "Asia/Yekaterinburg" };
         }
     }
 }

@@ -104,10 +104,5 @@ namespace TallaRen.Timex2.Shared.XPO.Source
             }
         }
         #endregion
-
-        public override string ToString()
-        {
-            return Name;
-        }
     }
 }

@@ -142,10 +142,5 @@ namespace TallaRen.Timex2.Shared.XPO.Source.Devices
         {
             return Array.IndexOf(names, DeviceType) >= 0;
         }
-
-        public override string ToString()
-        {
-            return Name;
-        }
     }
 }

@@ -74,10 +74,6 @@ namespace TallaRen.Timex2.Shared.XPO.Source.PunktiDostupa
         }
 
         public override string DescriptionV { get { return PunktDostupa == null ? string.Empty : PunktDostupa.DescriptionV; } }
-
-        public override string ParentDeviceNameV { get { return PunktDostupa == null ? string.Empty : PunktDostupa.ParentDeviceNameV; } }
-
-        public override Device1XPO VedomiyV { get { return Vedomiy; } }
         #endregion
 
         public override void AfterConstruction()

@@ -37,8 +37,6 @@ namespace TallaRen.Timex2.Shared.XPO.Source.TochkiRegistracii
             get { return sagemDevice; }
             set { SetPropertyValue("SagemDevice", ref sagemDevice, value); }
         }
-
-        public override string ParentDeviceNameV { get { return SagemDevice1 == null ? string.Empty : SagemDevice1.Name; } }
         #endregion
     }
 }

@@ -33,8 +33,6 @@ namespace TallaRen.Timex2.Shared.XPO.Source.TochkiRegistracii
             get { return zkDevice1; }
             set { SetPropertyValue("ZKDevice1", ref zkDevice1, value); }
         }
-
-        public override string ParentDeviceNameV { get { return ZKDevice1 == null ? string.Empty : ZKDevice1.Name; } }
         #endregion
     }
 }

@@ -1,5 +1,4 @@
 using DevExpress.Xpo;
-using TallaRen.Timex2.Shared.CommonClasses;
 using TallaRen.Timex2.Shared.XPO.Source.Devices;
 
 // ReSharper disable CheckNamespace
@@ -35,10 +34,6 @@ namespace TallaRen.Timex2.Shared.XPO.Source.VhodiVihodi
             get { return index; }
             set { SetPropertyValue("Index", ref index, value); }
         }
-
-        public override string AddressDescriptionV { get { return string.Format("{0} {1}", ResManager.Vixod, Index); } }
-
-        public override string ParentDeviceNameV { get { return Device == null ? string.Empty : Device.Name; } }
         #endregion
 
         public override void AfterConstruction()
