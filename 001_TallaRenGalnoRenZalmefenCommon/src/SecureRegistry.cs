@@ -26,9 +26,12 @@ namespace TallaRen.GalnoRen.ZalmefenCommon
             }
         }
 
+        /// <summary>
+        /// A null value is stored as an empty one.
+        /// </summary>
         public static void SetValue(string key, string name, string value)
         {
-            byte[] stored = ProtectedData.Protect(Encoding.UTF8.GetBytes(value), null, DataProtectionScope.CurrentUser);
+            byte[] stored = ProtectedData.Protect(Encoding.UTF8.GetBytes(value ?? string.Empty), null, DataProtectionScope.CurrentUser);
             using (RegistryKey subKey = Root.CreateSubKey(key))
             {
                 subKey.SetValue(name, stored, RegistryValueKind.Binary);

@@ -18,11 +18,14 @@ namespace TallaRen.GalnoRen.ZalmefenCommon
             }
         }
 
+        /// <summary>
+        /// A null value is stored as an empty one.
+        /// </summary>
         public static void SetValue(RegistryKey root, string key, string name, string value)
         {
             using (RegistryKey subKey = root.CreateSubKey(key))
             {
-                subKey.SetValue(name, value);
+                subKey.SetValue(name, value ?? string.Empty);
             }
         }
     }

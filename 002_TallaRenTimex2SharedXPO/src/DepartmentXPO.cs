@@ -15,5 +15,8 @@ namespace TallaRen.Timex2.Shared.XPO
         }
 
         public CompanyXPO Company { get { return company; } set { SetPropertyValue("Company", ref company, value); } }
+
+        [Association("Categories-Departments")]
+        public XPCollection<CategoryXPO> Categories { get { return GetCollection<CategoryXPO>("Categories"); } }
     }
 }

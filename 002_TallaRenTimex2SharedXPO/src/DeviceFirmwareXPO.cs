@@ -3,7 +3,7 @@ using DevExpress.Xpo;
 namespace TallaRen.Timex2.Shared.XPO
 {
     /// <summary>
-    /// A device firmware record, listed by FirmwaresXpoCollection. The files read no member of it.
+    /// A device firmware record, listed by FirmwaresXpoCollection.
     /// </summary>
     public sealed class DeviceFirmwareXPO : XPObject
     {

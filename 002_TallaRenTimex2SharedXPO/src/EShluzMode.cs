@@ -1,8 +1,7 @@
 namespace TallaRen.Timex2.Shared.XPO
 {
     /// <summary>
-    /// Mode of an airlock gate (ShluzXPO.ShluzMode). The files name no member of it, so it holds
-    /// none yet.
+    /// Mode of an airlock gate (ShluzXPO.ShluzMode).
     /// </summary>
     public enum EShluzMode
     {

@@ -18,5 +18,11 @@ namespace TallaRen.Timex2.Shared.XPO
 
         [Association("FilterControl-Oblasti")]
         public XPCollection<FilterControlXPO> FilterControls { get { return GetCollection<FilterControlXPO>("FilterControls"); } }
+
+        [Association("RabochayaOblast-OblastiVxoda")]
+        public XPCollection<RabochayaOblastXPO> RabochieOblastiVxoda { get { return GetCollection<RabochayaOblastXPO>("RabochieOblastiVxoda"); } }
+
+        [Association("RabochayaOblast-OblastiVixoda")]
+        public XPCollection<RabochayaOblastXPO> RabochieOblastiVixoda { get { return GetCollection<RabochayaOblastXPO>("RabochieOblastiVixoda"); } }
     }
 }

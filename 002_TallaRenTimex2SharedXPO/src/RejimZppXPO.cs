@@ -17,7 +17,7 @@ namespace TallaRen.Timex2.Shared.XPO
             : base(session)
         {
         }
-        [System.ComponentModel.DXDisplayName(typeof(RejimZppXPO), "Timex", "Terminal")]
+        [DevExpress.Xpo.DXDisplayName(typeof(RejimZppXPO), "Timex", "Terminal")]
         public Device1XPO Device
         {
             get
@@ -48,7 +48,7 @@ namespace TallaRen.Timex2.Shared.XPO
             }
         }
 
-        [System.ComponentModel.DXDisplayName(typeof(RejimZppXPO), "Timex", "Nazvanie")]
+        [DevExpress.Xpo.DXDisplayName(typeof(RejimZppXPO), "Timex", "Nazvanie")]
         public string Name
         {
             get
@@ -61,7 +61,7 @@ namespace TallaRen.Timex2.Shared.XPO
             }
         }
 
-        [System.ComponentModel.DXDisplayName(typeof(RejimZppXPO), "Timex", "Rejim")]
+        [DevExpress.Xpo.DXDisplayName(typeof(RejimZppXPO), "Timex", "Rejim")]
         public ERejimZPPMode RejimZPPMode
         {
             get

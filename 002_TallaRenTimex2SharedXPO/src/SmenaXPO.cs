@@ -14,6 +14,9 @@ namespace TallaRen.Timex2.Shared.XPO
 
         [Association("Smena-Intervali"), Aggregated]
         public XPCollection<IntervalXPO> Intervali { get { return GetCollection<IntervalXPO>("Intervali"); } }
+
+        [Association("GrafikiRaboti-Smeni")]
+        public XPCollection<GrafikRabotiXPO> GrafikiRaboti { get { return GetCollection<GrafikRabotiXPO>("GrafikiRaboti"); } }
     }
 
     /// <summary>

@@ -20,7 +20,6 @@ namespace TallaRen.Timex2.Shared.XPO.Source
 
         #region Properties
         private string name;
-        [System.ComponentModel.DXDisplayName(typeof(SourceXPO), "Timex", "Nazvanie")]
         public string Name
         {
             get { return name; }
@@ -28,7 +27,6 @@ namespace TallaRen.Timex2.Shared.XPO.Source
         }
 
         private string comment;
-        [System.ComponentModel.DXDisplayName(typeof(SourceXPO), "Timex", "Comment")]
         public string Comment
         {
             get { return comment; }
@@ -36,7 +34,6 @@ namespace TallaRen.Timex2.Shared.XPO.Source
         }
 
         private SourceTypeXPO sourceType;
-        [System.ComponentModel.DXDisplayName(typeof(SourceXPO), "Timex", "SourceType")]
         public SourceTypeXPO SourceType
         {
             get { return sourceType; }

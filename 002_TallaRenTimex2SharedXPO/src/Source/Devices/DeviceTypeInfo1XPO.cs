@@ -16,6 +16,7 @@ namespace TallaRen.Timex2.Shared.XPO.Source.Devices
         /// </summary>
         public enum SDKEType
         {
+            Unknown,
             ZK_TFT,
             ZK_BW,
         }
@@ -25,6 +26,7 @@ namespace TallaRen.Timex2.Shared.XPO.Source.Devices
         /// </summary>
         public enum eNames
         {
+            Unknown,
             F10,
             F10__ID,
             F11__ID,

@@ -4,7 +4,7 @@ namespace TallaRen.Timex2.Shared.XPO.Source.Devices
 {
     /// <summary>
     /// Marker of the latest data or settings transaction of a device (Device1XPO creates one of
-    /// each with the device). The files read no member of it.
+    /// each with the device).
     /// </summary>
     public sealed class LatestTransactionXPO : XPObject
     {

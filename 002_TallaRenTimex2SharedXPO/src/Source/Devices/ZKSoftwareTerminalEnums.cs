@@ -1,7 +1,6 @@
 namespace TallaRen.Timex2.Shared.XPO.Source.Devices
 {
-    // Settings of a ZK terminal kept on Device1XPO. The files name no member of these types, so
-    // they hold none yet.
+    // Settings of a ZK terminal kept on Device1XPO.
 
     /// <summary>Fingerprint match threshold (1:N and 1:1).</summary>
     public enum ZKSoftwareTerminalThreshold

@@ -72,14 +72,6 @@ namespace TallaRen.Timex2.Shared.XPO.Source.PunktiDostupa
             get { return rejimRaboti; }
             set { SetPropertyValue("RejimRaboti", ref rejimRaboti, value); }
         }
-
-        public override string DescriptionV { get { return PunktDostupa == null ? string.Empty : PunktDostupa.DescriptionV; } }
         #endregion
-
-        public override void AfterConstruction()
-        {
-            base.AfterConstruction();
-            SourceType = SourceTypeXPO.FindType(Session, SourceTypeXPO.eType.DopSchitivatel);
-        }
     }
 }

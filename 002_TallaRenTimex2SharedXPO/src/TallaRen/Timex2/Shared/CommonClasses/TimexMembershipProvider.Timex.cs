@@ -1,4 +1,6 @@
 using System.Configuration;
+using System.Reflection;
+using System.Web.Security;
 using TallaRen.GalnoRen.ZalmefenCommon;
 
 namespace TallaRen.Timex2.Shared.CommonClasses
@@ -12,13 +14,17 @@ namespace TallaRen.Timex2.Shared.CommonClasses
 
         /// <summary>
         /// Points the provider at the Timex database: the connection settings are loaded from the
-        /// secure registry and written into the base provider's private connection string field.
+        /// secure registry and written into the base provider's private connection string field:
+        /// the string _sqlConnectionString of .NET Framework, else Mono's settings field.
         /// </summary>
         private void ChangeToTimexConnectionString()
         {
             ConnectionProperties properties = new ConnectionProperties();
             properties.LoadFromSecureRegistry(TimexRegistryKey);
-            SetField("connectionString", new ConnectionStringSettings(Name, properties.ConnectionString, "System.Data.SqlClient"));
+            if (typeof(SqlMembershipProvider).GetField("_sqlConnectionString", BindingFlags.Instance | BindingFlags.NonPublic) != null)
+                SetField("_sqlConnectionString", properties.ConnectionString);
+            else
+                SetField("connectionString", new ConnectionStringSettings(Name, properties.ConnectionString, "System.Data.SqlClient"));
         }
     }
 }
