@@ -132,7 +132,7 @@ namespace Example
             using (var uow = new TimexUnitOfWork())
             {
                 var op = uow.GetObjectByKey<TimexOperator2XPO>(operatorOid);
-                var defaults = TimexOperatorSettingsXPO.ByOperator(uow, op).Filters[0];
+                var defaults = TimexOperatorSettingsXPO.ByOperator(uow, op).Filters.First();
                 var category = TimexOperatorSettingsXPO.ByOperatorAndCategoryName(uow, op, "ListEvents");
                 var night = TimexOperatorSettingsXPO.ByOperatorAndFilterName(uow, op, "Night");
                 night.DateFrom = new DateTime(2024, 5, 1);
@@ -152,7 +152,7 @@ namespace Example
                 var sagem = new SagemDevice1XPO(uow) { Name = "Sagem", TypeInfo = TypeInfo(uow, "MA500"), TimeZone = tz };
                 zk.Init(); pull.Init(); sagem.Init();
                 sagem.SagemTochkiRegistracii.Add(new SagemTochkaRegistraciiXPO(uow) { Name = "Sagem F1" });
-                new DostupRazreshenEvent1XPO(uow) { Source = zk.PunktiDostupa[0], CardNum = 1 }.SetTZAndTimeInTZ(tz, new DateTime(2024, 6, 1, 18, 5, 0));
+                new DostupRazreshenEvent1XPO(uow) { Source = zk.PunktiDostupa.First(), CardNum = 1 }.SetTZAndTimeInTZ(tz, new DateTime(2024, 6, 1, 18, 5, 0));
                 uow.CommitChanges();
                 zkOid = zk.Oid; pullOid = pull.Oid; sagemOid = sagem.Oid;
             }
@@ -173,8 +173,8 @@ namespace Example
             using (var uow = new TimexUnitOfWork())
             {
                 var office = new OblastXPO(uow);
-                office.TochkiRegistracii.Add(uow.GetObjectByKey<ZKDevice1XPO>(zkOid).ZKTochkiRegistracii[0]);
-                office.TochkiRegistracii.Add(uow.GetObjectByKey<SagemDevice1XPO>(sagemOid).SagemTochkiRegistracii[0]);
+                office.TochkiRegistracii.Add(uow.GetObjectByKey<ZKDevice1XPO>(zkOid).ZKTochkiRegistracii.First());
+                office.TochkiRegistracii.Add(uow.GetObjectByKey<SagemDevice1XPO>(sagemOid).SagemTochkiRegistracii.First());
                 var area = new RabochayaOblastXPO(uow) { Name = "Office area" };
                 area.OblastiVxoda.Add(office);
                 var ivanov = new EmployerXPO(uow) { LastName = "Ivanov", Name = "Ivan", MidName = "Ivanovich", CardNumber = 1001, OblastDostupa = area, PrinyatNaRabotu = DateTime.Today.AddYears(-1) };
@@ -207,10 +207,10 @@ namespace Example
             {
                 var points = uow.GetObjectByKey<ZKDevice1XPO>(zkOid).ZKTochkiRegistracii;
                 var e = uow.GetObjectByKey<EmployerXPO>(ivanovOid);
-                var ev = WorktimeEvent1XPO.CreateByTochkaRegistraccii(uow, points[0], e, new DateTime(2024, 6, 3, 8, 55, 0), TimeZoneXPO.GetLocal(uow), true);
-                var none = WorktimeEvent1XPO.CreateByTochkaRegistraccii(uow, points[1], e, new DateTime(2024, 6, 3, 8, 56, 0), TimeZoneXPO.GetLocal(uow));
+                var ev = WorktimeEvent1XPO.CreateByTochkaRegistraccii(uow, points.First(), e, new DateTime(2024, 6, 3, 8, 55, 0), TimeZoneXPO.GetLocal(uow), true);
+                var none = WorktimeEvent1XPO.CreateByTochkaRegistraccii(uow, points.ElementAt(1), e, new DateTime(2024, 6, 3, 8, 56, 0), TimeZoneXPO.GetLocal(uow));
                 uow.CommitChanges();
-                return $"{points[0].Name}: {ev.EventType} \"{ev.DetailV}\"; {points[1].Name}: {e.GetWorktimeEventType(points[1])} -> {none?.ToString() ?? "no event"}; Keri ID {KeriWorktimeEvent1XPO.GetUniqueID(1001, points[0], ev.TimeUTC)}";
+                return $"{points.First().Name}: {ev.EventType} \"{ev.DetailV}\"; {points.ElementAt(1).Name}: {e.GetWorktimeEventType(points.ElementAt(1))} -> {none?.ToString() ?? "no event"}; Keri ID {KeriWorktimeEvent1XPO.GetUniqueID(1001, points.First(), ev.TimeUTC)}";
             }
         }
 
@@ -219,7 +219,7 @@ namespace Example
             using (var uow = new TimexUnitOfWork())
             {
                 var pull = uow.GetObjectByKey<PullZKDevice1XPO>(pullOid);
-                var link = new LogicalLinkXPO(uow) { Device = pull, Input = new VhodXPO(uow) { Device = pull, Index = 1, Name = "C3 input 1" }, Output = pull.PunktiDostupa[1],
+                var link = new LogicalLinkXPO(uow) { Device = pull, Input = new VhodXPO(uow) { Device = pull, Index = 1, Name = "C3 input 1" }, Output = pull.PunktiDostupa.ElementAt(1),
                     InEventType = EventTypeXPO.GetTypeByID(uow, "SrabativanieVhodaEvent"), Action = LogicalLinkXPO.ActionType.Pulse, OutTime = 5 };
                 uow.CommitChanges();
                 var info = new ErrorInfo();

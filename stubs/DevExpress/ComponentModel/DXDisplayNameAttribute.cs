@@ -1,7 +1,6 @@
 // Stand-in for the DevExpress DXDisplayName attribute (System.ComponentModel): a display name taken
-// from the .resources embedded in the assembly of resourceFinder. resourceFile is tried as the full
-// manifest base name, then as the last part of an embedded resources name; when nothing holds the
-// key, the display name is the key itself. DevExpress.Xpo.DXDisplayNameAttribute (Xpo/Attributes.cs)
+// from the .resources embedded in the assembly of resourceFinder whose name ends in resourceFile;
+// when nothing holds the key, the display name is the key itself. DevExpress.Xpo.DXDisplayNameAttribute (Xpo/Attributes.cs)
 // is the same attribute under the name the model files reach through "using DevExpress.Xpo;".
 using System.Globalization;
 using System.Linq;
@@ -28,11 +27,9 @@ namespace System.ComponentModel
             get
             {
                 var assembly = resourceFinder.Assembly;
-                var names = assembly.GetManifestResourceNames();
-                var baseNames = new[] { resourceFile }
-                    .Concat(names.Where(n => n.EndsWith("." + resourceFile + ".resources", StringComparison.Ordinal))
-                                 .Select(n => n.Substring(0, n.Length - ".resources".Length)))
-                    .Where(b => names.Contains(b + ".resources"));
+                var baseNames = assembly.GetManifestResourceNames()
+                    .Where(n => n.EndsWith("." + resourceFile + ".resources", StringComparison.Ordinal))
+                    .Select(n => n.Substring(0, n.Length - ".resources".Length));
                 foreach (var baseName in baseNames)
                 {
                     var text = new ResourceManager(baseName, assembly).GetString(resourceName, CultureInfo.CurrentUICulture);

@@ -1,6 +1,7 @@
 // Stand-in for the DevExpress XPO mapping attributes that the Timex2 model uses. They only carry
 // what the in-memory store reads: association names, [Aggregated], [NonPersistent], the [Delayed]
-// field name, [ValueConverter] and unique [Indexed] members; [DbType] is carried and not read.
+// field name, [ValueConverter] and unique [Indexed] members; the rest of their arguments and
+// [DbType] are taken and not kept.
 // DXDisplayName here is System.ComponentModel.DXDisplayNameAttribute under the XPO namespace.
 using System;
 
@@ -10,9 +11,7 @@ namespace DevExpress.Xpo
     public sealed class AssociationAttribute : Attribute
     {
         public AssociationAttribute(string name) { Name = name; }
-        public AssociationAttribute(string name, Type elementType) { Name = name; ElementType = elementType; }
         public string Name { get; private set; }
-        public Type ElementType { get; private set; }
     }
 
     [AttributeUsage(AttributeTargets.Property | AttributeTargets.Field, Inherited = true)]
@@ -31,14 +30,11 @@ namespace DevExpress.Xpo
     public sealed class DelayedAttribute : Attribute
     {
         public DelayedAttribute() { }
-        public DelayedAttribute(bool updateModifiedOnly) { UpdateModifiedOnly = updateModifiedOnly; }
-        public DelayedAttribute(string fieldName) { FieldName = fieldName; }
-        public DelayedAttribute(string fieldName, bool updateModifiedOnly) { FieldName = fieldName; UpdateModifiedOnly = updateModifiedOnly; }
-        public DelayedAttribute(string fieldName, string groupName) { FieldName = fieldName; GroupName = groupName; }
-        public DelayedAttribute(string fieldName, string groupName, bool updateModifiedOnly) { FieldName = fieldName; GroupName = groupName; UpdateModifiedOnly = updateModifiedOnly; }
+        public DelayedAttribute(bool updateModifiedOnly) { }
+        public DelayedAttribute(string fieldName, bool updateModifiedOnly) { FieldName = fieldName; }
+        public DelayedAttribute(string fieldName, string groupName) { FieldName = fieldName; }
+        public DelayedAttribute(string fieldName, string groupName, bool updateModifiedOnly) { FieldName = fieldName; }
         public string FieldName { get; private set; }
-        public string GroupName { get; private set; }
-        public bool UpdateModifiedOnly { get; private set; }
     }
 
     [AttributeUsage(AttributeTargets.Property | AttributeTargets.Field, Inherited = true)]
@@ -51,8 +47,7 @@ namespace DevExpress.Xpo
     [AttributeUsage(AttributeTargets.Property | AttributeTargets.Field, Inherited = true)]
     public sealed class DbTypeAttribute : Attribute
     {
-        public DbTypeAttribute(string dbColumnTypeName) { DbColumnTypeName = dbColumnTypeName; }
-        public string DbColumnTypeName { get; private set; }
+        public DbTypeAttribute(string dbColumnTypeName) { }
     }
 
     /// <summary>An index on the member it is put on plus the members named in the ';'-separated list.
@@ -60,7 +55,6 @@ namespace DevExpress.Xpo
     [AttributeUsage(AttributeTargets.Property | AttributeTargets.Field, Inherited = true)]
     public sealed class IndexedAttribute : Attribute
     {
-        public IndexedAttribute() { }
         public IndexedAttribute(string additionalFields) { AdditionalFields = additionalFields; }
         public string AdditionalFields { get; private set; }
         public bool Unique { get; set; }

@@ -1,8 +1,9 @@
 // Stand-in for the XPO data layer and data store. SQL Server cannot run here: InMemoryDataStore keeps
 // the rows in process memory, and one default store is shared by every session of the process
 // (XpoDefault.DataLayer). A row is a class, an int key and the stored member values; deleted rows
-// stay, marked Deleted (deferred deletion). Many-to-many pairs are kept as links. A commit is
-// applied as a whole or not at all, and unique [Indexed] members are checked on it.
+// stay, marked Deleted (deferred deletion), with the values of their last save. Many-to-many pairs
+// are kept as links. A commit is applied as a whole or not at all, and unique [Indexed] members of
+// the rows it leaves undeleted are checked on it.
 // IDataStore is the hook for project code: a class implementing it may stand between the data
 // layer and another store, and see or change the rows of each commit (StoreChanges) on their way.
 using System;
@@ -59,7 +60,6 @@ namespace DevExpress.Xpo
         public readonly List<StoreRow> Updated = new List<StoreRow>();
         public readonly List<int> Deleted = new List<int>();
         public readonly List<StoreLink> LinksAdded = new List<StoreLink>();
-        public readonly List<StoreLink> LinksRemoved = new List<StoreLink>();
     }
 
     public interface IDataStore
@@ -145,12 +145,10 @@ namespace DevExpress.Xpo
                     if (next.TryGetValue(oid, out row))
                         next[oid] = new StoreRow(row.ClassType, oid, row.Values, true);
                 }
-                foreach (var row in changes.Inserted.Concat(changes.Updated))
+                foreach (var row in changes.Inserted.Concat(changes.Updated).Where(r => !next[r.Oid].Deleted))
                     CheckUniqueIndexes(next, next[row.Oid]);
                 foreach (var pair in next)
                     rows[pair.Key] = pair.Value;
-                foreach (var link in changes.LinksRemoved)
-                    links.Remove(link);
                 foreach (var link in changes.LinksAdded)
                     links.Add(link);
             }

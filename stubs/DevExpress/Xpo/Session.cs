@@ -1,10 +1,13 @@
 // Stand-in for the XPO Session and UnitOfWork over the in-memory store (see DataStore.cs). A session
 // keeps its own instance of each stored object (identity map), loads rows through the members'
-// setters, finds objects by criteria evaluated in memory (Criteria.cs), and writes new, changed and
-// deleted objects on CommitChanges (IsSaving true and OnSaving called meanwhile). Objects the session
-// has not changed take the values other sessions committed when they are met again. Queries see the
-// committed rows, minus the objects deleted in this session; association collections also see the
-// session's new objects. ExecuteScalar understands only "SELECT COUNT(*) FROM <class> WHERE <member> = <n>".
+// setters (OnLoaded runs once everything one load brings in has its members and references), finds
+// objects by criteria evaluated in memory (Criteria.cs), and writes new, changed and deleted objects
+// on CommitChanges (IsSaving true and OnSaving called meanwhile; a deleted row keeps the values of
+// that save). Objects the session has not changed take the values, and the deletion, that other
+// sessions committed when a query or a key look-up meets them again. Queries see the committed rows,
+// minus the deleted objects; association collections also see the session's new objects.
+// ExecuteScalar understands only "SELECT COUNT(*) FROM <class> WHERE <member> = <n>" and, as the
+// database, counts the rows marked deleted too.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -22,11 +25,11 @@ namespace DevExpress.Xpo
         private readonly Dictionary<int, XPBaseObject> identityMap = new Dictionary<int, XPBaseObject>();
         private readonly List<XPBaseObject> tracked = new List<XPBaseObject>();
         private readonly HashSet<XPBaseObject> changed = new HashSet<XPBaseObject>();
-        private readonly List<KeyValuePair<StoreLinkRef, bool>> linkChanges = new List<KeyValuePair<StoreLinkRef, bool>>();
+        private readonly List<StoreLinkRef> addedLinks = new List<StoreLinkRef>();
+        private readonly List<XPBaseObject> loadedPending = new List<XPBaseObject>();
+        private int loadDepth;
         private bool loadingConstruction;
         private bool committing;
-
-        public Session() : this(XpoDefault.DataLayer) { }
 
         public Session(IDataLayer layer)
         {
@@ -55,12 +58,32 @@ namespace DevExpress.Xpo
 
         #region loading and queries
 
-        internal XPBaseObject Load(StoreRow row)
+        /// <summary>Runs one load; OnLoaded of the objects it brings in runs when the outermost load ends.</summary>
+        private T Loading<T>(Func<T> load)
+        {
+            loadDepth++;
+            try
+            {
+                return load();
+            }
+            finally
+            {
+                if (--loadDepth == 0)
+                    while (loadedPending.Count > 0)
+                    {
+                        var obj = loadedPending[0];
+                        loadedPending.RemoveAt(0);
+                        obj.DoLoaded();
+                    }
+            }
+        }
+
+        private XPBaseObject Load(StoreRow row)
         {
             XPBaseObject obj;
             if (identityMap.TryGetValue(row.Oid, out obj))
             {
-                if (!ReferenceEquals(obj.storedValues, row.Values) && !committing && !obj.isLoading && !obj.isDeleted && !IsDirty(obj))
+                if ((!ReferenceEquals(obj.storedValues, row.Values) || row.Deleted) && !committing && !obj.isLoading && !obj.isDeleted && !IsDirty(obj))
                     Refresh(obj, row);
                 return obj;
             }
@@ -88,7 +111,7 @@ namespace DevExpress.Xpo
             {
                 obj.isLoading = false;
             }
-            obj.DoLoaded();
+            loadedPending.Add(obj);
             return obj;
         }
 
@@ -151,23 +174,31 @@ namespace DevExpress.Xpo
             return Equals(a, b);
         }
 
+        /// <summary>The object of a reference: this session's instance as it is, else loaded.</summary>
         private XPBaseObject GetLoadedOrLoad(int oid)
         {
             XPBaseObject obj;
             if (identityMap.TryGetValue(oid, out obj))
                 return obj;
-            var row = dataLayer.DataStore.GetRow(oid);
-            return row == null ? null : Load(row);
+            return LoadByKey(oid);
         }
 
-        /// <summary>The committed, not deleted objects of a class, as this session's instances.</summary>
+        /// <summary>The object with that key, loaded or brought up to the stored row.</summary>
+        private XPBaseObject LoadByKey(int oid)
+        {
+            var row = dataLayer.DataStore.GetRow(oid);
+            return row == null ? null : Loading(() => Load(row));
+        }
+
+        /// <summary>The committed, not deleted objects of a class, as this session's instances;
+        /// the instances of rows deleted since they were loaded learn of it.</summary>
         internal List<XPBaseObject> GetStoredObjects(Type type)
         {
-            return dataLayer.DataStore.GetRows()
-                .Where(r => !r.Deleted && type.IsAssignableFrom(r.ClassType))
+            return Loading(() => dataLayer.DataStore.GetRows()
+                .Where(r => type.IsAssignableFrom(r.ClassType) && (!r.Deleted || identityMap.ContainsKey(r.Oid)))
                 .Select(Load)
                 .Where(o => !o.isDeleted)
-                .ToList();
+                .ToList());
         }
 
         /// <summary>Stored and new objects of a class known to this session (for association collections).</summary>
@@ -190,7 +221,7 @@ namespace DevExpress.Xpo
         /// <summary>The object with that key, also when it is deleted (then IsDeleted is true).</summary>
         public T GetObjectByKey<T>(object id)
         {
-            var obj = GetLoadedOrLoad(Convert.ToInt32(id, CultureInfo.InvariantCulture));
+            var obj = LoadByKey(Convert.ToInt32(id, CultureInfo.InvariantCulture));
             return obj is T ? (T)(object)obj : default(T);
         }
 
@@ -211,7 +242,7 @@ namespace DevExpress.Xpo
             return dataLayer.DataStore.GetRows().Count(r =>
             {
                 object value;
-                return !r.Deleted && type.IsAssignableFrom(r.ClassType) && r.Values.TryGetValue(member, out value)
+                return type.IsAssignableFrom(r.ClassType) && r.Values.TryGetValue(member, out value)
                     && value != null && Convert.ToDecimal(value, CultureInfo.InvariantCulture) == number;
             });
         }
@@ -226,9 +257,9 @@ namespace DevExpress.Xpo
             public XPBaseObject A, B;
         }
 
-        internal void AddLinkChange(string association, XPBaseObject a, XPBaseObject b, bool add)
+        internal void AddLink(string association, XPBaseObject a, XPBaseObject b)
         {
-            linkChanges.Add(new KeyValuePair<StoreLinkRef, bool>(new StoreLinkRef { Association = association, A = a, B = b }, add));
+            addedLinks.Add(new StoreLinkRef { Association = association, A = a, B = b });
             MarkChanged(a);
         }
 
@@ -239,19 +270,15 @@ namespace DevExpress.Xpo
             if (owner.oid != -1)
                 foreach (var link in dataLayer.DataStore.GetLinks().Where(l => l.Association == association && (l.First == owner.oid || l.Second == owner.oid)))
                 {
-                    var other = GetLoadedOrLoad(link.First == owner.oid ? link.Second : link.First);
+                    var other = LoadByKey(link.First == owner.oid ? link.Second : link.First);
                     if (other != null && other != owner && elementType.IsInstanceOfType(other))
                         result.Add(other);
                 }
-            foreach (var change in linkChanges.Where(c => c.Key.Association == association && (c.Key.A == owner || c.Key.B == owner)))
+            foreach (var link in addedLinks.Where(l => l.Association == association && (l.A == owner || l.B == owner)))
             {
-                var other = change.Key.A == owner ? change.Key.B : change.Key.A;
-                if (!elementType.IsInstanceOfType(other))
-                    continue;
-                if (change.Value && !result.Contains(other))
+                var other = link.A == owner ? link.B : link.A;
+                if (elementType.IsInstanceOfType(other) && !result.Contains(other))
                     result.Add(other);
-                if (!change.Value)
-                    result.Remove(other);
             }
             return result;
         }
@@ -268,6 +295,14 @@ namespace DevExpress.Xpo
             if (newOwner != null)
                 foreach (var c in newOwner.collections.Values.OfType<IXPAssociationCollection>().Where(c => c.Association == member.Association))
                     c.Attach(obj);
+        }
+
+        /// <summary>Takes a deleted object out of the loaded association collections that hold it.</summary>
+        internal void DetachDeleted(XPBaseObject obj)
+        {
+            foreach (var owner in tracked.ToList())
+                foreach (var c in owner.collections.Values.OfType<IXPAssociationCollection>().ToList())
+                    c.Detach(obj);
         }
 
         #endregion
@@ -321,21 +356,17 @@ namespace DevExpress.Xpo
                 foreach (var obj in toSave)
                 {
                     if (obj.isDeleted)
-                    {
                         changes.Deleted.Add(obj.oid);
-                        continue;
-                    }
                     var values = XPClassMeta.Get(obj.GetType()).Members.ToDictionary(m => m.Name, m => ToStorage(m, m.GetValue(obj)));
                     sent[obj] = new Dictionary<string, object>(values);
                     var row = new StoreRow(obj.GetType(), obj.oid, values, false);
                     (obj.isNew ? changes.Inserted : changes.Updated).Add(row);
                 }
-                foreach (var change in linkChanges)
+                foreach (var link in addedLinks)
                 {
-                    var link = change.Key;
                     if (link.A.isDeleted || link.B.isDeleted || link.A.oid == -1 || link.B.oid == -1)
                         continue;
-                    (change.Value ? changes.LinksAdded : changes.LinksRemoved).Add(new StoreLink(link.Association, link.A.oid, link.B.oid));
+                    changes.LinksAdded.Add(new StoreLink(link.Association, link.A.oid, link.B.oid));
                 }
                 dataLayer.DataStore.Commit(changes);
                 assigned.Clear();
@@ -349,11 +380,9 @@ namespace DevExpress.Xpo
                     obj.isNew = false;
                     identityMap[obj.oid] = obj;
                 }
-                foreach (var obj in toSave.Where(o => o.isDeleted))
-                    obj.isNew = false;
                 tracked.RemoveAll(o => o.isNew && o.isDeleted);
                 changed.Clear();
-                linkChanges.Clear();
+                addedLinks.Clear();
             }
             finally
             {
@@ -368,7 +397,6 @@ namespace DevExpress.Xpo
 
     public class UnitOfWork : Session
     {
-        public UnitOfWork() { }
         public UnitOfWork(IDataLayer layer) : base(layer) { }
     }
 }

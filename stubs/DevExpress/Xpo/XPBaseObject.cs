@@ -3,7 +3,8 @@
 // and Oid -1 until its first commit; an object loaded from the store does not get AfterConstruction,
 // and has IsLoading true while its members are set (OnLoading before, OnLoaded after). Changes go
 // through SetPropertyValue / SetDelayedPropertyValue / OnChanged, which mark the object for saving and
-// raise Changed. Delete is deferred until the commit and takes [Aggregated] parts with it.
+// raise Changed. Delete is deferred until the commit, takes the object out of the association
+// collections that hold it (AfterRemove) and takes [Aggregated] parts with it.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -17,18 +18,14 @@ namespace DevExpress.Xpo
 
     public class ObjectChangeEventArgs : EventArgs
     {
-        public ObjectChangeEventArgs(ObjectChangeReason reason, string propertyName, object oldValue, object newValue)
+        public ObjectChangeEventArgs(ObjectChangeReason reason, string propertyName)
         {
             Reason = reason;
             PropertyName = propertyName;
-            OldValue = oldValue;
-            NewValue = newValue;
         }
 
         public ObjectChangeReason Reason { get; private set; }
         public string PropertyName { get; private set; }
-        public object OldValue { get; private set; }
-        public object NewValue { get; private set; }
     }
 
     public delegate void ObjectChangeEventHandler(object sender, ObjectChangeEventArgs e);
@@ -123,7 +120,7 @@ namespace DevExpress.Xpo
             session.MarkChanged(this);
             var handler = Changed;
             if (handler != null)
-                handler(this, new ObjectChangeEventArgs(ObjectChangeReason.PropertyChanged, propertyName, oldValue, newValue));
+                handler(this, new ObjectChangeEventArgs(ObjectChangeReason.PropertyChanged, propertyName));
         }
 
         /// <summary>The collection of an [Association] property; made once per object and property.</summary>
@@ -148,6 +145,7 @@ namespace DevExpress.Xpo
             OnDeleting();
             isDeleted = true;
             session.MarkChanged(this);
+            session.DetachDeleted(this);
             var meta = XPClassMeta.Get(GetType());
             foreach (var member in meta.Members.Where(m => m.Aggregated && m.IsReference))
             {

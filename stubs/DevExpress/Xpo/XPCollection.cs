@@ -2,7 +2,8 @@
 // default session, and an optional Criteria; loaded on first use, again after Reload) or the
 // collection of an [Association] property: one-to-many when T has a reference of the same
 // association (Add sets that reference to the owner), many-to-many otherwise (Add stores a pair).
-// Deleted objects drop out. Add and Remove raise CollectionChanged (AfterAdd / AfterRemove).
+// Deleted objects drop out. Add raises CollectionChanged AfterAdd; an object leaving through a
+// changed reference or Delete raises AfterRemove.
 // XPQuery<T> is LINQ to objects over the committed objects of T in the session.
 using System;
 using System.Collections;
@@ -40,7 +41,7 @@ namespace DevExpress.Xpo
         void Detach(XPBaseObject item);
     }
 
-    public class XPCollection<T> : ICollection<T>, IXPAssociationCollection where T : class
+    public class XPCollection<T> : IEnumerable<T>, IXPAssociationCollection where T : class
     {
         private Session session;
         private CriteriaOperator criteria;
@@ -110,10 +111,6 @@ namespace DevExpress.Xpo
 
         public int Count { get { return Items.Count; } }
 
-        public T this[int index] { get { return Items[index]; } }
-
-        public bool IsReadOnly { get { return false; } }
-
         public void Add(T item)
         {
             if (Items.Contains(item))
@@ -123,7 +120,7 @@ namespace DevExpress.Xpo
                 ownerReference.SetValue(obj, owner);
             else if (owner != null)
             {
-                session.AddLinkChange(association, owner, obj, true);
+                session.AddLink(association, owner, obj);
                 foreach (var other in obj.collections.Values.OfType<IXPAssociationCollection>().Where(c => c.Association == association))
                     other.Attach(owner);
             }
@@ -134,23 +131,6 @@ namespace DevExpress.Xpo
         {
             foreach (var item in newItems.ToList())
                 Add(item);
-        }
-
-        public bool Remove(T item)
-        {
-            if (!Items.Contains(item))
-                return false;
-            var obj = (XPBaseObject)(object)item;
-            if (owner != null && ownerReference != null)
-                ownerReference.SetValue(obj, null);
-            else if (owner != null)
-            {
-                session.AddLinkChange(association, owner, obj, false);
-                foreach (var other in obj.collections.Values.OfType<IXPAssociationCollection>().Where(c => c.Association == association))
-                    other.Detach(owner);
-            }
-            ((IXPAssociationCollection)this).Detach(obj);
-            return true;
         }
 
         void IXPAssociationCollection.Attach(XPBaseObject item)
@@ -177,14 +157,7 @@ namespace DevExpress.Xpo
                 handler(this, new XPCollectionChangedEventArgs(type, item));
         }
 
-        public void Clear()
-        {
-            foreach (var item in Items.ToList())
-                Remove(item);
-        }
-
         public bool Contains(T item) { return Items.Contains(item); }
-        public void CopyTo(T[] array, int arrayIndex) { Items.CopyTo(array, arrayIndex); }
         public IEnumerator<T> GetEnumerator() { return Items.ToList().GetEnumerator(); }
         IEnumerator IEnumerable.GetEnumerator() { return GetEnumerator(); }
     }

@@ -1,9 +1,8 @@
 // Stand-in for the XPO criteria language (DevExpress.Data.Filtering). CriteriaOperator.Parse reads
-// the forms the Timex2 model uses: = == <> != < <= > >=, "is null", "is not null", AND/&&, OR/||,
-// NOT/!, parentheses, ? parameters, numbers, 'strings', true/false/null, property paths with dots,
-// upcasts <Class>Member, the free join [<Class>][condition].Max(member) (also Min/Sum/Avg/Count)
-// and top-level aggregates such as Max(<Class>Member). Criteria are evaluated in memory over the
-// session's objects; persistent objects compare by key once committed, numbers and enums by value.
+// the forms the Timex2 model uses: = == < >=, "is null", AND/&&, OR/||, parentheses, ? parameters,
+// members with an optional upcast <Class>Member, the free join [<Class>][condition].Max(member) and
+// the top-level Max(<Class>Member). Criteria are evaluated in memory over the session's objects;
+// persistent objects compare by key once committed, numbers and enums by value.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -17,10 +16,7 @@ namespace DevExpress.Data.Filtering
     public enum BinaryOperatorType
     {
         Equal,
-        NotEqual,
-        Greater,
         Less,
-        LessOrEqual,
         GreaterOrEqual
     }
 
@@ -62,9 +58,9 @@ namespace DevExpress.Data.Filtering
 
         internal static object EvaluateOver(Session session, IList<XPBaseObject> objects, CriteriaOperator expression)
         {
-            var aggregate = expression as AggregateOperand;
+            var aggregate = expression as MaxOperand;
             if (aggregate != null && aggregate.Source == null)
-                return aggregate.Aggregate(session, objects.Cast<object>());
+                return aggregate.Max(session, objects.Cast<object>());
             return objects.Count == 0 ? null : expression.Eval(new EvalContext(session, objects[0]));
         }
 
@@ -144,13 +140,6 @@ namespace DevExpress.Data.Filtering
         }
     }
 
-    internal sealed class NotOperator : CriteriaOperator
-    {
-        private readonly CriteriaOperator operand;
-        public NotOperator(CriteriaOperator operand) { this.operand = operand; }
-        internal override object Eval(EvalContext context) { return !IsTrue(operand.Eval(context)); }
-    }
-
     internal sealed class OperandValue : CriteriaOperator
     {
         private readonly object value;
@@ -158,57 +147,29 @@ namespace DevExpress.Data.Filtering
         internal override object Eval(EvalContext context) { return value; }
     }
 
-    /// <summary>A member path such as "Device.Name"; a part may start with an upcast "&lt;Class&gt;".</summary>
+    /// <summary>A member such as "Device"; it may start with an upcast "&lt;Class&gt;", which gives null
+    /// for an object of another class.</summary>
     internal sealed class OperandProperty : CriteriaOperator
     {
-        private readonly string path;
-        public OperandProperty(string path) { this.path = path; }
+        private readonly string name;
+        public OperandProperty(string name) { this.name = name; }
 
         internal override object Eval(EvalContext context)
         {
-            return GetValue(context.Current, path);
-        }
-
-        internal static object GetValue(object current, string path)
-        {
-            foreach (var rawPart in SplitPath(path))
+            var current = context.Current;
+            var part = name.Trim();
+            if (part.StartsWith("<", StringComparison.Ordinal))
             {
-                if (current == null)
+                var close = part.IndexOf('>');
+                var type = XPClassMeta.FindType(part.Substring(1, close - 1).Trim());
+                if (!type.IsInstanceOfType(current))
                     return null;
-                var part = rawPart.Trim();
-                if (part.StartsWith("<", StringComparison.Ordinal))
-                {
-                    var close = part.IndexOf('>');
-                    var type = XPClassMeta.FindType(part.Substring(1, close - 1).Trim());
-                    if (!type.IsInstanceOfType(current))
-                        return null;
-                    part = part.Substring(close + 1).Trim();
-                }
-                var property = current.GetType().GetProperty(part, BindingFlags.Public | BindingFlags.Instance)
-                    ?? current.GetType().GetProperties(BindingFlags.Public | BindingFlags.Instance)
-                        .FirstOrDefault(p => String.Equals(p.Name, part, StringComparison.OrdinalIgnoreCase) && p.GetIndexParameters().Length == 0);
-                if (property == null)
-                    throw new InvalidOperationException("'" + part + "' is no member of " + current.GetType().Name + ".");
-                current = property.GetValue(current, null);
+                part = part.Substring(close + 1).Trim();
             }
-            return current;
-        }
-
-        private static IEnumerable<string> SplitPath(string path)
-        {
-            var depth = 0;
-            var start = 0;
-            for (var i = 0; i < path.Length; i++)
-            {
-                if (path[i] == '<') depth++;
-                else if (path[i] == '>') depth--;
-                else if (path[i] == '.' && depth == 0)
-                {
-                    yield return path.Substring(start, i - start);
-                    start = i + 1;
-                }
-            }
-            yield return path.Substring(start);
+            var property = current.GetType().GetProperty(part, BindingFlags.Public | BindingFlags.Instance);
+            if (property == null)
+                throw new InvalidOperationException("'" + part + "' is no member of " + current.GetType().Name + ".");
+            return property.GetValue(current, null);
         }
     }
 
@@ -219,10 +180,7 @@ namespace DevExpress.Data.Filtering
         private readonly BinaryOperatorType type;
 
         public BinaryOperator(string propertyName, object value)
-            : this(propertyName, value, BinaryOperatorType.Equal) { }
-
-        public BinaryOperator(string propertyName, object value, BinaryOperatorType type)
-            : this(new OperandProperty(propertyName), new OperandValue(value), type) { }
+            : this(new OperandProperty(propertyName), new OperandValue(value), BinaryOperatorType.Equal) { }
 
         internal BinaryOperator(CriteriaOperator left, CriteriaOperator right, BinaryOperatorType type)
         {
@@ -235,23 +193,14 @@ namespace DevExpress.Data.Filtering
         {
             var a = left.Eval(context);
             var b = right.Eval(context);
-            switch (type)
-            {
-                case BinaryOperatorType.Equal: return ValuesEqual(a, b);
-                case BinaryOperatorType.NotEqual: return !ValuesEqual(a, b);
-            }
+            if (type == BinaryOperatorType.Equal)
+                return ValuesEqual(a, b);
             if (a == null || b == null)
                 return false;
             var c = CompareValues(a, b);
             if (!c.HasValue)
                 throw new InvalidOperationException("Cannot compare " + a.GetType().Name + " with " + b.GetType().Name + ".");
-            switch (type)
-            {
-                case BinaryOperatorType.Greater: return c > 0;
-                case BinaryOperatorType.Less: return c < 0;
-                case BinaryOperatorType.LessOrEqual: return c <= 0;
-                default: return c >= 0;
-            }
+            return type == BinaryOperatorType.Less ? c < 0 : c >= 0;
         }
     }
 
@@ -284,15 +233,12 @@ namespace DevExpress.Data.Filtering
         internal override object Eval(EvalContext context) { return operand.Eval(context) == null; }
     }
 
-    internal enum AggregateType { Count, Max, Min, Sum, Avg }
-
-    /// <summary>An aggregate over the objects of a free join ([&lt;Class&gt;][condition]), or, with no
-    /// source, over the objects it is evaluated on (Session.Evaluate).</summary>
-    internal sealed class AggregateOperand : CriteriaOperator
+    /// <summary>Max over the objects of a free join ([&lt;Class&gt;][condition]), or, with no source,
+    /// over the objects it is evaluated on (Session.Evaluate).</summary>
+    internal sealed class MaxOperand : CriteriaOperator
     {
         public string Source;
         public CriteriaOperator Condition;
-        public AggregateType Type;
         public CriteriaOperator Expression;
 
         internal override object Eval(EvalContext context)
@@ -300,23 +246,13 @@ namespace DevExpress.Data.Filtering
             if (Source == null)
                 throw new InvalidOperationException("A top-level aggregate is evaluated over a set of objects (Session.Evaluate).");
             var type = XPClassMeta.FindType(Source.Trim().TrimStart('<').TrimEnd('>').Trim());
-            return Aggregate(context.Session, context.Session.GetObjects(type, Condition).Cast<object>());
+            return Max(context.Session, context.Session.GetObjects(type, Condition).Cast<object>());
         }
 
-        internal object Aggregate(Session session, IEnumerable<object> objects)
+        internal object Max(Session session, IEnumerable<object> objects)
         {
-            if (Type == AggregateType.Count)
-                return objects.Count();
             var values = objects.Select(o => Expression.Eval(new EvalContext(session, o))).Where(v => v != null).ToList();
-            if (values.Count == 0)
-                return null;
-            switch (Type)
-            {
-                case AggregateType.Max: return values.Aggregate((x, y) => CompareValues(y, x) > 0 ? y : x);
-                case AggregateType.Min: return values.Aggregate((x, y) => CompareValues(y, x) < 0 ? y : x);
-                case AggregateType.Sum: return values.Sum(v => Convert.ToDecimal(v, CultureInfo.InvariantCulture));
-                default: return values.Average(v => Convert.ToDecimal(v, CultureInfo.InvariantCulture));
-            }
+            return values.Count == 0 ? null : values.Aggregate((x, y) => CompareValues(y, x) > 0 ? y : x);
         }
     }
 
@@ -388,18 +324,10 @@ namespace DevExpress.Data.Filtering
 
         private CriteriaOperator ParseAnd()
         {
-            var left = ParseNot();
+            var left = ParseComparison();
             while (TryToken("&&") || TryWord("AND"))
-                left = new GroupOperator(GroupOperatorType.And, left, ParseNot());
+                left = new GroupOperator(GroupOperatorType.And, left, ParseComparison());
             return left;
-        }
-
-        private CriteriaOperator ParseNot()
-        {
-            SkipSpaces();
-            if (TryWord("NOT") || (pos + 1 < text.Length && text[pos] == '!' && text[pos + 1] != '=' && TryToken("!")))
-                return new NotOperator(ParseNot());
-            return ParseComparison();
         }
 
         private CriteriaOperator ParseComparison()
@@ -407,19 +335,14 @@ namespace DevExpress.Data.Filtering
             var left = ParsePrimary();
             if (TryWord("IS"))
             {
-                var not = TryWord("NOT");
                 if (!TryWord("NULL"))
                     throw Error("NULL expected");
-                CriteriaOperator isNull = new NullOperator(left);
-                return not ? new NotOperator(isNull) : isNull;
+                return new NullOperator(left);
             }
             BinaryOperatorType type;
             if (TryToken("==") || TryToken("=")) type = BinaryOperatorType.Equal;
-            else if (TryToken("<>") || TryToken("!=")) type = BinaryOperatorType.NotEqual;
-            else if (TryToken("<=")) type = BinaryOperatorType.LessOrEqual;
             else if (TryToken(">=")) type = BinaryOperatorType.GreaterOrEqual;
             else if (TryToken("<")) type = BinaryOperatorType.Less;
-            else if (TryToken(">")) type = BinaryOperatorType.Greater;
             else return left;
             return new BinaryOperator(left, ParsePrimary(), type);
         }
@@ -444,70 +367,38 @@ namespace DevExpress.Data.Filtering
                     throw Error("too few parameters");
                 return new OperandValue(parameters[parameterIndex++]);
             }
-            if (c == '\'')
-                return new OperandValue(ReadString());
-            if (Char.IsDigit(c) || (c == '-' && pos + 1 < text.Length && Char.IsDigit(text[pos + 1])))
-                return new OperandValue(ReadNumber());
             if (c == '[')
             {
-                var inside = ReadBracket();
-                SkipSpaces();
-                if (pos < text.Length && text[pos] == '[')
-                {
-                    pos++;
-                    var condition = ParseOr();
-                    Expect("]");
-                    Expect(".");
-                    return ReadAggregate(inside, condition);
-                }
-                return ReadPathRest(inside);
+                var source = ReadBracket();
+                Expect("[");
+                var condition = ParseOr();
+                Expect("]");
+                Expect(".");
+                return ReadMax(source, condition);
             }
-            if (TryWord("true")) return new OperandValue(true);
-            if (TryWord("false")) return new OperandValue(false);
-            if (TryWord("null")) return new OperandValue(null);
             var start = pos;
-            var name = ReadPathPart();
+            var name = ReadName();
             SkipSpaces();
-            AggregateType aggregate;
-            if (pos < text.Length && text[pos] == '(' && Enum.TryParse(name, true, out aggregate) && !name.Contains("<"))
+            if (name == "Max" && pos < text.Length && text[pos] == '(')
             {
                 pos = start;
-                return ReadAggregate(null, null);
+                return ReadMax(null, null);
             }
-            return ReadPathRest(name);
+            return new OperandProperty(name);
         }
 
-        private CriteriaOperator ReadAggregate(string source, CriteriaOperator condition)
+        private CriteriaOperator ReadMax(string source, CriteriaOperator condition)
         {
-            SkipSpaces();
-            var start = pos;
-            while (pos < text.Length && Char.IsLetter(text[pos])) pos++;
-            AggregateType type;
-            if (!Enum.TryParse(text.Substring(start, pos - start), true, out type))
-                throw Error("aggregate expected");
+            if (!TryWord("Max"))
+                throw Error("Max expected");
             Expect("(");
-            CriteriaOperator expression = null;
-            if (!TryToken(")"))
-            {
-                expression = ParseOr();
-                Expect(")");
-            }
-            return new AggregateOperand { Source = source, Condition = condition, Type = type, Expression = expression };
+            var expression = ParseOr();
+            Expect(")");
+            return new MaxOperand { Source = source, Condition = condition, Expression = expression };
         }
 
-        private CriteriaOperator ReadPathRest(string first)
-        {
-            var path = first;
-            while (pos < text.Length && text[pos] == '.')
-            {
-                pos++;
-                path += "." + ReadPathPart();
-            }
-            return new OperandProperty(path);
-        }
-
-        /// <summary>One part of a path: an optional upcast "&lt;Class&gt;" and a name, or a [bracketed] name.</summary>
-        private string ReadPathPart()
+        /// <summary>A member name with an optional upcast "&lt;Class&gt;" before it.</summary>
+        private string ReadName()
         {
             SkipSpaces();
             var prefix = "";
@@ -520,8 +411,6 @@ namespace DevExpress.Data.Filtering
                 pos = close + 1;
                 SkipSpaces();
             }
-            if (pos < text.Length && text[pos] == '[')
-                return prefix + ReadBracket();
             var start = pos;
             while (pos < text.Length && (Char.IsLetterOrDigit(text[pos]) || text[pos] == '_'))
                 pos++;
@@ -538,41 +427,6 @@ namespace DevExpress.Data.Filtering
             var inside = text.Substring(pos + 1, close - pos - 1);
             pos = close + 1;
             return inside;
-        }
-
-        private string ReadString()
-        {
-            pos++;
-            var sb = new System.Text.StringBuilder();
-            while (true)
-            {
-                if (pos >= text.Length)
-                    throw Error("unterminated string");
-                if (text[pos] == '\'')
-                {
-                    if (pos + 1 < text.Length && text[pos + 1] == '\'')
-                    {
-                        sb.Append('\'');
-                        pos += 2;
-                        continue;
-                    }
-                    pos++;
-                    return sb.ToString();
-                }
-                sb.Append(text[pos++]);
-            }
-        }
-
-        private object ReadNumber()
-        {
-            var start = pos;
-            if (text[pos] == '-') pos++;
-            while (pos < text.Length && (Char.IsDigit(text[pos]) || text[pos] == '.')) pos++;
-            var s = text.Substring(start, pos - start);
-            if (s.Contains("."))
-                return Double.Parse(s, CultureInfo.InvariantCulture);
-            long l = Int64.Parse(s, CultureInfo.InvariantCulture);
-            return l >= Int32.MinValue && l <= Int32.MaxValue ? (object)(int)l : l;
         }
     }
 }
