@@ -9,9 +9,11 @@ using TallaRen.Timex2.Shared.XPO.Events.AccessControlEvents.DostupRazreshen;
 using TallaRen.Timex2.Shared.XPO.Operation;
 using TallaRen.Timex2.Shared.XPO.Source.Devices;
 using TallaRen.Timex2.Shared.XPO.Source.Devices.PullZK;
+using TallaRen.Timex2.Shared.XPO.Source.Devices.Sagem;
 using TallaRen.Timex2.Shared.XPO.Source.Devices.ZKSoftware;
 using TallaRen.Timex2.Shared.XPO.Source.LogicalRelations;
 using TallaRen.Timex2.Shared.XPO.Source.PunktiDostupa;
+using TallaRen.Timex2.Shared.XPO.Source.TochkiRegistracii;
 using TallaRen.Timex2.Shared.XPO.Source.VhodiVihodi;
 using DevExpress.XtraEditors.DXErrorProvider;
 using Xunit;
@@ -41,9 +43,12 @@ namespace Tests.Timex
         public void ZkDeviceInitCreatesItsPointsAndReaders()
         {
             int oid;
+            DateTime constructed;
             using (var uow = new TimexUnitOfWork())
             {
                 var dev = NewZk(uow, "ZK1");
+                constructed = dev.TimeForUIPropertiesUpdate;
+                System.Threading.Thread.Sleep(20);
                 uow.CommitChanges();
                 oid = dev.Oid;
             }
@@ -62,8 +67,48 @@ namespace Tests.Timex
                 Assert.Contains("Имя: ZK1", dev.Info);
                 Assert.Null(dev.LastOperation);
                 Assert.Equal(DateTime.MinValue, dev.GetLastRecordTime());
-                Assert.True((DateTime.UtcNow - dev.TimeForUIPropertiesUpdate).TotalMinutes < 1);
+                Assert.True(dev.TimeForUIPropertiesUpdate > constructed);
             }
+        }
+
+        // Editing an input (even one loaded before its device) or deleting it stamps the device
+        // for its service; other edits of an input do not.
+        [Fact]
+        public void InputChangesStampTheDeviceForItsService()
+        {
+            var name = "In" + Guid.NewGuid().ToString("N");
+            int oid;
+            using (var uow = new TimexUnitOfWork())
+            {
+                var dev = NewPullZk(uow, "P2");
+                dev.Vhodi.Add(new VhodXPO(uow) { Name = name, Index = 1 });
+                uow.CommitChanges();
+                oid = dev.Oid;
+            }
+            Func<DateTime> stamp = () => new TimexUnitOfWork().GetObjectByKey<PullZKDevice1XPO>(oid).TimeForServiceUpdate;
+            var before = stamp();
+            using (var uow = new TimexUnitOfWork())
+            {
+                var input = uow.FindObject<VhodXPO>(new DevExpress.Data.Filtering.BinaryOperator("Name", name));
+                Assert.Contains(input, uow.GetObjectByKey<PullZKDevice1XPO>(oid).Vhodi);
+                input.Comment = "not watched";
+                uow.CommitChanges();
+                Assert.Equal(before, stamp());
+                System.Threading.Thread.Sleep(20);
+                input.TipVhoda = VhodXPO.EnterType.NormallyClosed;
+                uow.CommitChanges();
+            }
+            var edited = stamp();
+            Assert.True(edited > before);
+            System.Threading.Thread.Sleep(20);
+            using (var uow = new TimexUnitOfWork())
+            {
+                var dev = uow.GetObjectByKey<PullZKDevice1XPO>(oid);
+                dev.Vhodi.Single().Delete();
+                Assert.Empty(dev.Vhodi);
+                uow.CommitChanges();
+            }
+            Assert.True(stamp() > edited);
         }
 
         // The newest valid event of the device's sources and its latest operation.
@@ -162,6 +207,9 @@ namespace Tests.Timex
                 var zk = new ZKDevice1XPO(uow) { TypeInfo = TimexData.DeviceType(uow, TimexData.PullZkTypeName) };
                 Assert.False(zk.CanUseInRealtime);
                 Assert.Equal(8, zk.MaxFioLength);
+                zk.TypeInfo = new DeviceTypeInfo1XPO(uow) { Name = "names no model" };
+                Assert.True(zk.CanUseInRealtime);
+                Assert.Equal(int.MaxValue, zk.MaxFioLength);
                 zk.TypeInfo = TimexData.DeviceType(uow, TimexData.ZkTypeName);
                 Assert.True(zk.CanUseInRealtime);
                 zk.ActiveConnectionType = DeviceConnectionType.Offline;
@@ -177,7 +225,7 @@ namespace Tests.Timex
         static string[] EmpsOnTerminal(int devOid, string prefix)
         {
             using (var uow = new TimexUnitOfWork())
-                return uow.GetObjectByKey<ZKDevice1XPO>(devOid).GetEmpsForTerminal()
+                return uow.GetObjectByKey<Device1XPO>(devOid).GetEmpsForTerminal()
                     .Select(e => e.LastName).Where(n => n.StartsWith(prefix)).Select(n => n.Substring(prefix.Length)).OrderBy(n => n).ToArray();
         }
 
@@ -229,6 +277,42 @@ namespace Tests.Timex
             Assert.Equal(new[] { "code", "hired", "leaving" }, EmpsOnTerminal(oid, p));
         }
 
+        // A time-attendance-only Sagem terminal takes employees by control-point group as well as
+        // by work area, never by access level; Sagem and PullZK terminals need a card or a code.
+        [Fact]
+        public void TimeAttendanceSagemAndPullZkTerminalsFilterTheirEmployees()
+        {
+            var p = Guid.NewGuid().ToString("N");
+            int sagemOid, pullOid;
+            using (var uow = new TimexUnitOfWork())
+            {
+                var sagem = new SagemDevice1XPO(uow) { Name = "S", TypeInfo = new DeviceTypeInfo1XPO(uow) { FAvailableTA = true }, TimeZone = TimeZoneXPO.GetLocal(uow) };
+                var point = new SagemTochkaRegistraciiXPO(uow);
+                sagem.SagemTochkiRegistracii.Add(point);
+                var group = new GruppaKontrolnixTochekXPO(uow);
+                group.KontolnieTochki.Add(new KontrolnayaTochkaXPO(uow) { TochkaRegistracii = point });
+                var sagemLevel = new UrovenDostupaXPO(uow);
+                sagemLevel.Podurovni.Add(new PodurovenDostupaXPO(uow) { PunktDostupa2 = new PunktDostupa2XPO(uow) { Device = sagem } });
+                Emp(uow, p, "group", null).GruppaKontrolnixTochek = group;
+                Emp(uow, p, "groupNoCard", null, 0).GruppaKontrolnixTochek = group;
+                var code = Emp(uow, p, "groupCode", null, 0);
+                code.Password = "7";
+                code.GruppaKontrolnixTochek = group;
+                Emp(uow, p, "level", sagemLevel);
+
+                var pull = NewPullZk(uow, "PE");
+                var level = new UrovenDostupaXPO(uow);
+                level.Podurovni.Add(new PodurovenDostupaXPO(uow) { PunktDostupa2 = pull.PunktiDostupa.First() });
+                Emp(uow, p, "pullCard", level);
+                Emp(uow, p, "pullNoCard", level, 0);
+                uow.CommitChanges();
+                sagemOid = sagem.Oid;
+                pullOid = pull.Oid;
+            }
+            Assert.Equal(new[] { "group", "groupCode" }, EmpsOnTerminal(sagemOid, p));
+            Assert.Equal(new[] { "pullCard" }, EmpsOnTerminal(pullOid, p));
+        }
+
         // Job 14: a logical link's controller line, following its input's contact type.
         [Fact]
         public void LogicalLinkGivesItsPullZkLine()
@@ -253,6 +337,24 @@ namespace Tests.Timex
                 ((VhodXPO)link.Input).TipVhoda = VhodXPO.EnterType.NormallyClosed;
                 Assert.Contains(link, uow.GetObjectsToSave().Cast<object>());
                 Assert.Contains("EventType=220", link.ToPullZk());
+            }
+        }
+
+        // An access point as output gives its door; On holds the output, Off releases it.
+        [Fact]
+        public void LogicalLinkToAnAccessPointHoldsOrReleasesIt()
+        {
+            using (var uow = new TimexUnitOfWork())
+            {
+                var dev = NewPullZk(uow, "LD");
+                var link = new LogicalLinkXPO(uow)
+                {
+                    Input = new VhodXPO(uow) { Index = 4 }, Output = dev.PunktiDostupa.Single(d => d.Door == 2),
+                    InEventType = EventTypeXPO.GetTypeByID(uow, "DoorOpenedEvent"), Action = LogicalLinkXPO.ActionType.On
+                };
+                Assert.Equal("Index=-1\tEventType=200\tInAddr=4\tOutType=0\tOutAddr=2\tOutTime=255\tReserved=0\r\n", link.ToPullZk());
+                link.Action = LogicalLinkXPO.ActionType.Off;
+                Assert.Contains("\tOutTime=0\t", link.ToPullZk());
             }
         }
 

@@ -36,7 +36,6 @@ namespace Tests.Timex
                 Assert.Null(emp.GetGrafik(new DateTime(2019, 12, 31)));
                 Assert.Equal("Day", emp.GetGrafik(new DateTime(2020, 6, 1)).Name);
                 Assert.NotNull(emp.GetOtsutstvieByData(new DateTime(2020, 2, 2)));
-                Assert.Contains(EmployerXPO.GetNonImagePropsDisplayNames(), t => t.Item1 == "Pin");
             }
         }
 
@@ -70,7 +69,32 @@ namespace Tests.Timex
             }
         }
 
-        // SetNextFreeKeys skips a key stored in the database and one held by a pending record.
+        // Deleting stamps the record: the deleted row keeps the TimeForUpdate of that save.
+        [Fact]
+        public void DeletedEmployeeKeepsTheStampOfItsDeletion()
+        {
+            int oid;
+            DateTime saved;
+            using (var uow = new TimexUnitOfWork())
+            {
+                var emp = new EmployerXPO(uow) { LastName = "Gone" };
+                uow.CommitChanges();
+                oid = emp.Oid;
+                saved = emp.TimeForUpdate;
+            }
+            System.Threading.Thread.Sleep(20);
+            using (var uow = new TimexUnitOfWork())
+            {
+                uow.GetObjectByKey<EmployerXPO>(oid).Delete();
+                uow.CommitChanges();
+            }
+            var deleted = new TimexUnitOfWork().GetObjectByKey<EmployerXPO>(oid);
+            Assert.True(deleted.IsDeleted);
+            Assert.True(deleted.TimeForUpdate > saved);
+        }
+
+        // SetNextFreeKeys skips a key stored in the database, also by a deleted record, and one
+        // held by a pending record.
         [Fact]
         public void NextFreeKeysSkipTakenValues()
         {
@@ -82,6 +106,8 @@ namespace Tests.Timex
                 var n = PinXPO.GetNext();
                 taken.Pin = n + 1;
                 taken.SagemProps.ID = n + 1;
+                uow.CommitChanges();
+                taken.Delete();
                 uow.CommitChanges();
 
                 using (var other = new TimexUnitOfWork())

@@ -23,28 +23,38 @@ namespace Tests.Timex
                 .SetTZAndTimeInTZ(TimexData.Yekaterinburg(uow), new DateTime(2020, 1, 1, 10, 0, 0));
         }
 
-        // Job 7: an access event stored with its zone and read back with its derived texts.
+        // Job 7: an access event stored with its zone and read back with its derived texts; only
+        // realtime events are in RealtimeEventCollection.
         [Fact]
         public void AccessEventKeepsItsZoneTimeAndDescribesItself()
         {
-            int oid;
+            int oid, otherOid;
             using (var uow = new TimexUnitOfWork())
             {
                 var ev = Pass(uow, new SourceXPO(uow) { Name = "Door" }, new EmployerXPO(uow) { LastName = "Ev" }, AuthType.Button);
+                var other = Pass(uow, new SourceXPO(uow) { Name = "Door" }, new EmployerXPO(uow) { LastName = "Ev" }, AuthType.Button);
+                other.IsRealtime = false;
                 uow.CommitChanges();
                 oid = ev.Oid;
+                otherOid = other.Oid;
             }
             using (var uow = new TimexUnitOfWork())
             {
                 var ev = uow.GetObjectByKey<DostupRazreshenEvent1XPO>(oid);
                 Assert.Equal(new DateTime(2020, 1, 1, 5, 0, 0), ev.TimeUTC);
                 Assert.Equal(new DateTime(2020, 1, 1, 10, 0, 0), ev.TimeSource);
-                Assert.Equal("01.01.2020 05:00:00 (+5 ч)", ev.TimeUTC2LocalWithTimeZoneOffset);
+                // Shown in this machine's zone, with the event zone's lead over it.
+                var local = TimeZoneInfo.ConvertTimeFromUtc(ev.TimeUTC.Value, TimeZoneInfo.Local);
+                var lead = (int)(ev.TimeSource - local).TotalHours;
+                Assert.Equal(local.ToString("dd.MM.yyyy HH:mm:ss") + (lead > 0 ? " (+" + lead + " ч)" : lead < 0 ? " (" + lead + " ч)" : ""),
+                    ev.TimeUTC2LocalWithTimeZoneOffset);
                 Assert.Equal("Доступ разрешён", ev.TypeDescription);
                 Assert.Equal("DostupRazreshenEvent", ev.EvType.ID);
                 Assert.EndsWith("_Button_1234", ev.UniqueKey);
                 Assert.True((DateTime.UtcNow - ev.TimeServerUTC).TotalMinutes < 1);
-                Assert.Contains(new RealtimeEventCollection { Session = uow }, e => e.Oid == oid);
+                var realtime = new RealtimeEventCollection { Session = uow };
+                Assert.Contains(realtime, e => e.Oid == oid);
+                Assert.DoesNotContain(realtime, e => e.Oid == otherOid);
             }
         }
 

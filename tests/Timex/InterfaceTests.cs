@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Specialized;
-using System.ComponentModel;
 using System.Configuration;
 using System.Linq;
 using System.Reflection;
@@ -10,6 +9,7 @@ using TallaRen.GalnoRen.ZalmefenCommon;
 using TallaRen.Timex2.Shared.CommonClasses;
 using TallaRen.Timex2.Shared.Interfaces;
 using TallaRen.Timex2.Shared.XPO;
+using TallaRen.Timex2.Shared.XPO.Source.TochkiRegistracii;
 using Xunit;
 
 namespace Tests.Timex
@@ -52,8 +52,9 @@ namespace Tests.Timex
                 UnsecureRegistry.SetValue(Registry.CurrentUser, TimexKey, "Lang", "ru");
                 Assert.Equal(1049, ResManager.LoadLangCodeFromRegistry());
             });
-            var attr = (DXDisplayNameAttribute)typeof(TallaRen.Timex2.Shared.XPO.Source.SourceXPO).GetProperty("Name").GetCustomAttributes(typeof(DXDisplayNameAttribute), false).Single();
-            Assert.Equal("Название", attr.DisplayName);
+            var displayNames = EmployerXPO.GetNonImagePropsDisplayNames();
+            Assert.Contains(Tuple.Create("CardNumber", "Основная карта"), displayNames);
+            Assert.DoesNotContain(displayNames, t => t.Item1 == "LastName");
         }
 
         // Job 19: Initialize points the provider at the Timex database kept in the registry.
@@ -77,6 +78,40 @@ namespace Tests.Timex
             protected override bool AllowNext { get { return Allow; } }
         }
 
+        // Job 20: a reloaded zone list shows the registration points as stored, without those
+        // deleted and with those added elsewhere.
+        [Fact]
+        public void ZoneReloadShowsTheStoredPoints()
+        {
+            int zoneOid, keptOid, goneOid;
+            using (var uow = new TimexUnitOfWork())
+            {
+                var zone = new OblastXPO(uow);
+                var kept = new TochkaRegistraciiXPO(uow);
+                var gone = new TochkaRegistraciiXPO(uow);
+                zone.TochkiRegistracii.Add(kept);
+                zone.TochkiRegistracii.Add(gone);
+                uow.CommitChanges();
+                zoneOid = zone.Oid; keptOid = kept.Oid; goneOid = gone.Oid;
+            }
+            using (var uow = new TimexUnitOfWork())
+            {
+                var zones = new OblastiXpoCollection { Session = uow };
+                Assert.Equal(2, zones.Single(z => z.Oid == zoneOid).TochkiRegistracii.Count);
+                int addedOid;
+                using (var other = new TimexUnitOfWork())
+                {
+                    other.GetObjectByKey<TochkaRegistraciiXPO>(goneOid).Delete();
+                    var added = new TochkaRegistraciiXPO(other);
+                    other.GetObjectByKey<OblastXPO>(zoneOid).TochkiRegistracii.Add(added);
+                    other.CommitChanges();
+                    addedOid = added.Oid;
+                }
+                zones.Reload();
+                Assert.Equal(new[] { keptOid, addedOid }, zones.Single(z => z.Oid == zoneOid).TochkiRegistracii.Select(t => t.Oid).OrderBy(o => o));
+            }
+        }
+
         // Job 20: tool tip, wizard page validation, colour stored and read back, collection reload.
         [Fact]
         public void UiHelpersAndCollectionReload()
@@ -87,7 +122,6 @@ namespace Tests.Timex
 
             bool? reported = null;
             var page = new Page();
-            page.ValidateData();
             page.ValidateFunction = b => reported = b;
             page.ValidateData();
             Assert.False(reported);

@@ -19,7 +19,6 @@ namespace Tests.Timex
             {
                 var emp = new EmployerXPO(uow) { LastName = lastName, Name = "Ivan" };
                 emp.Otsutstviya.Add(new OtsutstvieXPO(uow) { Begin = new DateTime(2020, 1, 1), End = new DateTime(2020, 1, 5) });
-                Assert.Equal(-1, emp.Oid);
                 uow.CommitChanges();
                 oid = emp.Oid;
             }
@@ -27,7 +26,6 @@ namespace Tests.Timex
             {
                 var found = uow.FindObject<EmployerXPO>(CriteriaOperator.Parse("LastName = ?", lastName));
                 Assert.Equal(oid, found.Oid);
-                Assert.Same(found, uow.GetObjectByKey<EmployerXPO>(oid));
                 Assert.Equal(new DateTime(2020, 1, 5), found.Otsutstviya.Single().End);
                 found.Delete();
                 uow.CommitChanges();

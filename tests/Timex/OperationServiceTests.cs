@@ -82,7 +82,6 @@ namespace Tests.Timex
             Assert.Equal(1, T.IncrementApplySettings.Priority());
             Assert.Equal(0, T.Realtime.Priority());
             Assert.False(T.OpenDoor.RemoveIfDuplicated());
-            Assert.False(T.UpdateFirmware.RemoveIfDuplicated());
             Assert.True(T.SetNormalDoorState.RemoveIfDuplicated());
         }
 

@@ -39,5 +39,33 @@ namespace Tests.ZalmefenCommon
                 Registry.CurrentUser.DeleteSubKeyTree(key);
             }
         }
+
+        // Windows authentication: no user or password, which both registries keep as empty values.
+        [Fact]
+        public void WindowsAuthenticationSettingsWithoutUserOrPasswordSurviveBothRegistries()
+        {
+            var props = new ConnectionProperties { DataSource = "db01", Catalog = "Timex", AuthSQL = false };
+            Assert.Equal("Data Source=db01;Initial Catalog=Timex;Integrated Security=True", props.ConnectionString);
+            Assert.Equal(props.ConnectionString, props.ConnectionStringForLog);
+
+            string key = @"Software\TallaRenTest" + Guid.NewGuid().ToString("N");
+            try
+            {
+                props.SaveToUnsecureRegistry(Registry.CurrentUser, key + @"\plain");
+                var plain = new ConnectionProperties { AuthSQL = true };
+                plain.LoadFromUnsecureRegistry(Registry.CurrentUser, key + @"\plain");
+                Assert.Equal(props.ConnectionString, plain.ConnectionString);
+
+                props.SaveToSecureRegistry(key + @"\secure");
+                var secure = new ConnectionProperties { AuthSQL = true };
+                secure.LoadFromSecureRegistry(key + @"\secure");
+                Assert.Equal(props.ConnectionString, secure.ConnectionString);
+                Assert.Equal("", secure.Password);
+            }
+            finally
+            {
+                Registry.CurrentUser.DeleteSubKeyTree(key);
+            }
+        }
     }
 }
