@@ -223,7 +223,7 @@ namespace Example
                     InEventType = EventTypeXPO.GetTypeByID(uow, "SrabativanieVhodaEvent"), Action = LogicalLinkXPO.ActionType.Pulse, OutTime = 5 };
                 uow.CommitChanges();
                 var info = new ErrorInfo();
-                new LogicalLinkXPO(uow).GetPropertyError("Input!", info);
+                new LogicalLinkXPO(uow).GetPropertyError("Input", info);
                 return $"ToPullZk \"{link.ToPullZk().TrimEnd().Replace('\t', ' ')}\"; GetLogicalLinkById finds it {pull.GetLogicalLinkById((uint)link.Oid) == link}; link without input: {info.ErrorType} \"{info.ErrorText}\"";
             }
         }

@@ -1,3 +1,4 @@
+using System.Data.Common;
 using System.Text;
 using Microsoft.Win32;
 
@@ -69,21 +70,17 @@ namespace TallaRen.GalnoRen.ZalmefenCommon
         {
             get
             {
-                StringBuilder builder = new StringBuilder("Data Source=");
+                StringBuilder builder = new StringBuilder();
 
-                builder.Append(DataSource);
-                builder.Append(";Initial Catalog=");
-                builder.Append(Catalog);
+                DbConnectionStringBuilder.AppendKeyValuePair(builder, "Data Source", DataSource);
+                DbConnectionStringBuilder.AppendKeyValuePair(builder, "Initial Catalog", Catalog);
                 if (authSQL)
                 {
                     // Persist Security Info=True keeps the password in the connection string after
                     // the connection opens.
-                    builder.Append(";Persist Security Info=True;");
-                    builder.Append("User ID=");
-                    builder.Append(UserId);
-                    builder.Append(";");
-                    builder.Append("Password=");
-                    builder.Append(Password);
+                    builder.Append(";Persist Security Info=True");
+                    DbConnectionStringBuilder.AppendKeyValuePair(builder, "User ID", UserId);
+                    DbConnectionStringBuilder.AppendKeyValuePair(builder, "Password", Password);
                 }
                 else
                 {
@@ -103,19 +100,15 @@ namespace TallaRen.GalnoRen.ZalmefenCommon
         {
             get
             {
-                StringBuilder builder = new StringBuilder("Data Source=");
+                StringBuilder builder = new StringBuilder();
 
-                builder.Append(DataSource);
-                builder.Append(";Initial Catalog=");
-                builder.Append(Catalog);
+                DbConnectionStringBuilder.AppendKeyValuePair(builder, "Data Source", DataSource);
+                DbConnectionStringBuilder.AppendKeyValuePair(builder, "Initial Catalog", Catalog);
                 if (authSQL)
                 {
-                    builder.Append(";Persist Security Info=True;");
-                    builder.Append("User ID=");
-                    builder.Append(UserId);
-                    builder.Append(";");
-                    builder.Append("Password=");
-                    builder.Append("********");
+                    builder.Append(";Persist Security Info=True");
+                    DbConnectionStringBuilder.AppendKeyValuePair(builder, "User ID", UserId);
+                    builder.Append(";Password=********");
                 }
                 else
                 {

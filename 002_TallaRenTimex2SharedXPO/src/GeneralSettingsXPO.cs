@@ -23,8 +23,7 @@ namespace TallaRen.Timex2.Shared.XPO
         public int OperationsVisibleSpanOfDays
         {
             get { return operationsVisibleSpan; }
-            // The stored property name differs from the public name; keep this string as it is.
-            set { SetPropertyValue("OperationsVisibleSpan", ref operationsVisibleSpan, value); }
+            set { SetPropertyValue("OperationsVisibleSpanOfDays", ref operationsVisibleSpan, value); }
         }
     }
 }

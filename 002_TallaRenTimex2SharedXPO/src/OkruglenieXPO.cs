@@ -26,9 +26,9 @@ namespace TallaRen.Timex2.Shared.XPO {
 		public XPCollection<RuleXPO> Rules { get { return GetCollection<RuleXPO>("Rules"); } }
 		
 		/// <summary>
-		/// Rounds to a multiple of RoundTo minutes. A remainder below startMinute rounds down,
-		/// otherwise it rounds up. With RoundTo 15 and startMinute 8, 67 minutes gives 60 and 68
-		/// gives 75.
+		/// Rounds to a multiple of RoundTo minutes. An exact multiple stays, a remainder below
+		/// startMinute rounds down, otherwise it rounds up. With RoundTo 15 and startMinute 8, 67
+		/// minutes gives 60 and 68 gives 75.
 		/// </summary>
 		public TimeSpan GetRoundedTime(TimeSpan time, int startMinute) {
 			// Zero turns rounding off and keeps the modulo below from dividing by zero.
@@ -36,7 +36,7 @@ namespace TallaRen.Timex2.Shared.XPO {
 				return time;
 
 			int report = Convert.ToInt32(time.TotalMinutes) % RoundTo;
-			return TimeSpan.FromMinutes(Convert.ToInt32((report < startMinute ? time.Subtract(new TimeSpan(0, report, 0)) : time.Add(new TimeSpan(0, RoundTo - report, 0))).TotalMinutes));
+			return TimeSpan.FromMinutes(Convert.ToInt32((report == 0 || report < startMinute ? time.Subtract(new TimeSpan(0, report, 0)) : time.Add(new TimeSpan(0, RoundTo - report, 0))).TotalMinutes));
 		}
 
 		public override string ToString() { return RoundTo.ToString(System.Globalization.CultureInfo.InvariantCulture); }

@@ -131,9 +131,9 @@ namespace TallaRen.Timex2.Shared.XPO
             new MutexAccessRule(new SecurityIdentifier(WellKnownSidType.WorldSid, null),
             MutexRights.FullControl, AccessControlType.Allow));
             bool doesNotExist;
-            // The "Local\" prefix scopes the mutex to the current session namespace, and the name
-            // is the computer name, so only processes that share both wait on each other.
-            Mutex createComputerMutex = new Mutex(false, @"Local\" + SharedStatic.ComputerName, out doesNotExist,
+            // The "Global\" prefix makes the mutex machine-wide, so processes in every logon session
+            // of this computer wait on each other.
+            Mutex createComputerMutex = new Mutex(false, @"Global\" + SharedStatic.ComputerName, out doesNotExist,
                                          ms);
             try
             {
@@ -160,6 +160,7 @@ namespace TallaRen.Timex2.Shared.XPO
                 // Reached only after WaitOne has returned, so the mutex is always owned here, even
                 // when the commit throws.
                 createComputerMutex.ReleaseMutex();
+                createComputerMutex.Dispose();
             }
         }
     }

@@ -17,7 +17,7 @@ namespace TallaRen.Timex2.Shared.XPO
             : base(session)
         {
         }
-        [DevExpress.Xpo.DXDisplayName(typeof(RejimZppXPO), "Timex", "Terminal")]
+        [System.ComponentModel.DXDisplayName(typeof(RejimZppXPO), "Timex", "Terminal")]
         public Device1XPO Device
         {
             get
@@ -48,7 +48,7 @@ namespace TallaRen.Timex2.Shared.XPO
             }
         }
 
-        [DevExpress.Xpo.DXDisplayName(typeof(RejimZppXPO), "Timex", "Nazvanie")]
+        [System.ComponentModel.DXDisplayName(typeof(RejimZppXPO), "Timex", "Nazvanie")]
         public string Name
         {
             get
@@ -61,7 +61,7 @@ namespace TallaRen.Timex2.Shared.XPO
             }
         }
 
-        [DevExpress.Xpo.DXDisplayName(typeof(RejimZppXPO), "Timex", "Rejim")]
+        [System.ComponentModel.DXDisplayName(typeof(RejimZppXPO), "Timex", "Rejim")]
         public ERejimZPPMode RejimZPPMode
         {
             get

@@ -100,9 +100,7 @@ namespace TallaRen.Timex2.Shared.XPO
 
         public override string ToString()
         {
-            // Throws if RabochayaStanciya is null; a service must be linked to a workstation
-            // before it is displayed.
-            return RabochayaStanciya.Name;
+            return RabochayaStanciya == null ? string.Empty : RabochayaStanciya.Name;
         }
     }
 }

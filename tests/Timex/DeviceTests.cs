@@ -366,7 +366,7 @@ namespace Tests.Timex
             {
                 var link = new LogicalLinkXPO(uow);
                 Assert.Equal(string.Empty, link.ToPullZk());
-                foreach (var name in new[] { "Input!", "Output!", "InEventType" })
+                foreach (var name in new[] { "Input", "Output", "InEventType" })
                 {
                     var info = new ErrorInfo();
                     link.GetPropertyError(name, info);

@@ -58,6 +58,32 @@ namespace Tests.Timex
             }
         }
 
+        // Changes are reported under the names of the properties set: Source on every event that
+        // has one, and the settings' span of days.
+        [Fact]
+        public void ChangesAreReportedUnderThePropertyNames()
+        {
+            using (var uow = new TimexUnitOfWork())
+            {
+                var door = new SourceXPO(uow) { Name = "Door" };
+                var types = typeof(Event1XPO).Assembly.GetExportedTypes()
+                    .Where(t => typeof(Event1XPO).IsAssignableFrom(t) && !t.IsAbstract && t.GetProperty("Source") != null);
+                foreach (var type in types)
+                {
+                    var ev = (XPBaseObject)Activator.CreateInstance(type, uow);
+                    string changed = null;
+                    ev.Changed += (sender, args) => changed = changed ?? args.PropertyName;
+                    type.GetProperty("Source").SetValue(ev, door, null);
+                    Assert.Equal(type.Name + ".Source", type.Name + "." + changed);
+                }
+                var settings = new GeneralSettingsXPO(uow);
+                string settingsChanged = null;
+                settings.Changed += (sender, args) => settingsChanged = args.PropertyName;
+                settings.OperationsVisibleSpanOfDays = 3;
+                Assert.Equal("OperationsVisibleSpanOfDays", settingsChanged);
+            }
+        }
+
         // Unique index over Employer, Source, TimeUTC, CardNum and Ident; DetailV by Ident flags.
         [Fact]
         public void DuplicateEventFailsTheCommitAndDetailFollowsTheIdentFlags()

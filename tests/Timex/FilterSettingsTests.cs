@@ -1,6 +1,7 @@
 using System;
 using System.Drawing;
 using System.Linq;
+using System.Runtime.CompilerServices;
 using TallaRen.Timex2.Shared.CommonClasses;
 using TallaRen.Timex2.Shared.XPO;
 using TallaRen.Timex2.Shared.XPO.Events;
@@ -33,6 +34,30 @@ namespace Tests.Timex
                 var settings = EventViewSettingsXPO.GetByType(uow, EventTypeXPO.GetTypeByID(uow, "DoorBlockedByRemote"));
                 Assert.Equal(color.ToArgb(), settings.Color.ToArgb());
                 Assert.Throws<InvalidOperationException>(() => EventTypeXPO.GetTypeByID(uow, "NoSuchEvent"));
+            }
+        }
+
+        // The per-session look-up caches let a finished session go.
+        [Fact]
+        public void LookUpCachesReleaseAFinishedSession()
+        {
+            var session = LookUpInAFinishedSession();
+            GC.Collect();
+            GC.WaitForPendingFinalizers();
+            GC.Collect();
+            Assert.False(session.IsAlive);
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        static WeakReference LookUpInAFinishedSession()
+        {
+            using (var uow = new TimexUnitOfWork())
+            {
+                var type = EventTypeXPO.GetTypeByID(uow, "NarushenieZppEvent");
+                new EventViewSettingsXPO(uow) { EventType = type };
+                uow.CommitChanges();
+                EventViewSettingsXPO.GetByType(uow, type);
+                return new WeakReference(uow);
             }
         }
 

@@ -105,6 +105,7 @@ namespace Tests.Timex
                 var service = new ServiceXPO(uow) { RabochayaStanciya = ws, LastOnlineTimeServerUTC = MsSqlWithTimeStampProvider.GetServerUTCNow() };
                 Assert.Equal(Color.LightGreen, service.StatusColor);
                 Assert.Equal(SharedStatic.ComputerName, service.ToString());
+                Assert.Equal("", new ServiceXPO(uow).ToString());
                 service.LastOnlineTimeServerUTC = MsSqlWithTimeStampProvider.GetServerUTCNow().AddMinutes(-2);
                 Assert.Equal(Color.FromArgb(255, 102, 102), service.StatusColor);
             }

@@ -32,7 +32,7 @@ namespace Tests.Timex
             Assert.Equal("9", ETypeExt.GetEType("").ToFPEngineVersion());
         }
 
-        // Rounding down below startMinute and RoundTo 0; unknown versions throw.
+        // Rounding down below startMinute, exact multiples and RoundTo 0; unknown versions throw.
         [Fact]
         public void RoundingBranchesAndVersionErrors()
         {
@@ -40,6 +40,7 @@ namespace Tests.Timex
             {
                 var r = new OkruglenieXPO(uow) { RoundTo = 15 };
                 Assert.Equal(TimeSpan.FromMinutes(60), r.GetRoundedTime(TimeSpan.FromMinutes(67), 8));
+                Assert.Equal(TimeSpan.FromMinutes(60), r.GetRoundedTime(TimeSpan.FromMinutes(60), 0));
                 Assert.Equal(TimeSpan.FromMinutes(67.5), new OkruglenieXPO(uow).GetRoundedTime(TimeSpan.FromMinutes(67.5), 8));
             }
             Assert.Throws<ArgumentException>(() => ETypeExt.GetEType(" 9"));

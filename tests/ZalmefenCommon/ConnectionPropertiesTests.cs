@@ -1,4 +1,5 @@
 using System;
+using System.Data.SqlClient;
 using System.Text;
 using Microsoft.Win32;
 using TallaRen.GalnoRen.ZalmefenCommon;
@@ -15,6 +16,9 @@ namespace Tests.ZalmefenCommon
             var props = new ConnectionProperties("srv", "sa", "secret", true, "Timex");
             Assert.Equal("Data Source=srv;Initial Catalog=Timex;Persist Security Info=True;User ID=sa;Password=secret", props.ConnectionString);
             Assert.Equal("Data Source=srv;Initial Catalog=Timex;Persist Security Info=True;User ID=sa;Password=********", props.ConnectionStringForLog);
+            var quoted = new SqlConnectionStringBuilder(new ConnectionProperties("srv", "sa", "p;w='x\"", true, "Tim=ex").ConnectionString);
+            Assert.Equal("p;w='x\"", quoted.Password);
+            Assert.Equal("Tim=ex", quoted.InitialCatalog);
 
             string key = @"Software\TallaRenTest" + Guid.NewGuid().ToString("N");
             try

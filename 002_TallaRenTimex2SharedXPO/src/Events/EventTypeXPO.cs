@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Text;
 using DevExpress.Xpo;
 using System.Linq;
+using System.Runtime.CompilerServices;
 using System.Drawing;
 using TallaRen.Timex2.Shared.CommonClasses;
 
@@ -88,19 +89,19 @@ namespace TallaRen.Timex2.Shared.XPO.Events
             get { return ResManager.GetString(this.ID); }
         }
         //------------------------------------------------
-        static readonly Dictionary<Session, List<EventTypeXPO>> _dicSessionTypes = new Dictionary<Session, List<EventTypeXPO>>();
+        static readonly ConditionalWeakTable<Session, List<EventTypeXPO>> _dicSessionTypes = new ConditionalWeakTable<Session, List<EventTypeXPO>>();
 
         //-----------------------------------
         public static EventTypeXPO GetTypeByID(Session session, string id)
         {
             // All types of the session are read into memory once and cached per session. Types
             // saved afterwards in that session are not found.
-            if (!_dicSessionTypes.ContainsKey(session))
-                _dicSessionTypes.Add(session, new XPCollection<EventTypeXPO>(session).ToList());
+            // The cache holds the session weakly, so it goes with the session.
+            List<EventTypeXPO> types = _dicSessionTypes.GetValue(session, s => new XPCollection<EventTypeXPO>(s).ToList());
 
             // Exact, case-sensitive comparison; with duplicate IDs the first loaded wins. If no
             // row matches, First throws InvalidOperationException.
-            return _dicSessionTypes[session].First(item => item.ID == id);
+            return types.First(item => item.ID == id);
         }
     }
 }

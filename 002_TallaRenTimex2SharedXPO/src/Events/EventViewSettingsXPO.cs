@@ -5,6 +5,7 @@ using DevExpress.Xpo;
 using TallaRen.Timex2.Shared.Convertors;
 using TallaRen.Timex2.Shared.CommonClasses;
 using System.Linq;
+using System.Runtime.CompilerServices;
 using TallaRen.Timex2.Shared.XPO.Events.DeviceEvents;
 
 namespace TallaRen.Timex2.Shared.XPO.Events
@@ -43,19 +44,19 @@ namespace TallaRen.Timex2.Shared.XPO.Events
         }
 
         //------------------------------------------------
-        static readonly Dictionary<Session, List<EventViewSettingsXPO>> _dicSessionTypes = new Dictionary<Session, List<EventViewSettingsXPO>>();
+        static readonly ConditionalWeakTable<Session, List<EventViewSettingsXPO>> _dicSessionTypes = new ConditionalWeakTable<Session, List<EventViewSettingsXPO>>();
 
         //-----------------------------------
         public static EventViewSettingsXPO GetByType(Session session, EventTypeXPO eventType)
         {
             // Settings are loaded once per session on first use and then reused. Rows created
             // later in the same session are not in the cached list.
-            if (!_dicSessionTypes.ContainsKey(session))
-                _dicSessionTypes.Add(session, new XPCollection<EventViewSettingsXPO>(session).ToList());
+            // The cache holds the session weakly, so it goes with the session.
+            List<EventViewSettingsXPO> settings = _dicSessionTypes.GetValue(session, s => new XPCollection<EventViewSettingsXPO>(s).ToList());
 
             // Matches by reference, so eventType must be the instance from this same session.
             // Throws InvalidOperationException when no setting exists for the type.
-            return _dicSessionTypes[session].First(item => object.ReferenceEquals(item.EventType, eventType));
+            return settings.First(item => object.ReferenceEquals(item.EventType, eventType));
         }
     }
 }

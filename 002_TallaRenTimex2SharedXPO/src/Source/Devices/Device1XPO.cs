@@ -1759,16 +1759,18 @@ namespace TallaRen.Timex2.Shared.XPO.Source.Devices
 
             if (timeOfLastRecord != null)
             {
-                // Finds an event of any of those types with exactly that UTC time and returns its
-                // TimeSource. Several events can share the time, and any one of them may be
-                // returned.
+                // Finds a valid event of this device's sources with exactly that UTC time and
+                // returns its TimeSource. Several events can share the time, and any one of them
+                // may be returned.
                 return this.Session
                     .FindObject<Event1XPO>(
-                        recordTypeNames.Aggregate(null as CriteriaOperator,
+                        new BinaryOperator("IsTimeValid", true)
+                        & recordTypeNames.Aggregate(null as CriteriaOperator,
                             (CriteriaOperator criteria, Type item) => criteria |
                             new BinaryOperator(
                                 String.Format("<{0}>TimeUTC", item.Name),
-                                timeOfLastRecord)))
+                                timeOfLastRecord)
+                            & GetCriteriaFilterBySource(item.Name, ((RealtimeDeviceEventAttribute)item.GetCustomAttributes(typeof(RealtimeDeviceEventAttribute), false).First()).SourceName)))
                     .TimeSource;
             }
             else
@@ -1843,10 +1845,13 @@ namespace TallaRen.Timex2.Shared.XPO.Source.Devices
         {
             if (this.Oid != -1)
             {
-                var uncommittedDevice = new TimexUnitOfWork().GetObjectByKey<Device1XPO>(this.Oid);
-                if (uncommittedDevice != null && uncommittedDevice.IsDeleted && !this.IsDeleted)
+                using (var uow = new TimexUnitOfWork())
                 {
-                    this.Delete();
+                    var uncommittedDevice = uow.GetObjectByKey<Device1XPO>(this.Oid);
+                    if (uncommittedDevice != null && uncommittedDevice.IsDeleted && !this.IsDeleted)
+                    {
+                        this.Delete();
+                    }
                 }
             }
 

@@ -166,10 +166,13 @@ namespace TallaRen.Timex2.Shared.XPO.Source.Devices
       {
         // Reads through a new unit of work, so the check sees the database and not this session's
         // cache.
-        DeviceXPO devInDB = new TimexUnitOfWork().GetObjectByKey<DeviceXPO>(Oid);
-        if (devInDB != null && devInDB.IsDeleted && !IsDeleted)
+        using (var uow = new TimexUnitOfWork())
         {
-          Delete();
+          DeviceXPO devInDB = uow.GetObjectByKey<DeviceXPO>(Oid);
+          if (devInDB != null && devInDB.IsDeleted && !IsDeleted)
+          {
+            Delete();
+          }
         }
       }
       

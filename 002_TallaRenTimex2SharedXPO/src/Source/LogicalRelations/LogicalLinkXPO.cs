@@ -134,10 +134,8 @@ namespace TallaRen.Timex2.Shared.XPO.Source.LogicalRelations
 
     public void GetPropertyError(string propertyName, ErrorInfo info)
     {
-        // The keys "Input!" and "Output!" carry a trailing "!", so they match only callers that
-        // ask with those exact names; InEventType is matched by its plain name.
-        if ((propertyName != "Input!" || Input != null) &&
-            (propertyName != "Output!" || Output != null) &&
+        if ((propertyName != "Input" || Input != null) &&
+            (propertyName != "Output" || Output != null) &&
             (propertyName != "InEventType" || InEventType != null))
             return;
 

@@ -41,7 +41,7 @@ namespace TallaRen.Timex2.Shared.XPO.Events.AccessControlEvents.Common
 			}
 			set
 			{
-				SetPropertyValue("Device", ref source, value);
+				SetPropertyValue("Source", ref source, value);
 			}
 		
 		}

@@ -31,7 +31,7 @@ namespace TallaRen.Timex2.Shared.XPO.Events.AccessControlEvents.Common
         public SourceXPO Source
         {
             get { return source; }
-            set { SetPropertyValue("Device", ref source, value); }
+            set { SetPropertyValue("Source", ref source, value); }
         }
         public override SourceXPO SourceV
         {

@@ -36,7 +36,7 @@ namespace TallaRen.Timex2.Shared.XPO.Events.AccessControlEvents.Common
             }
             set
             {
-                SetPropertyValue("Device", ref source, value);
+                SetPropertyValue("Source", ref source, value);
             }
 
         }
