@@ -1747,6 +1747,10 @@ namespace TallaRen.Timex2.Shared.XPO.Source.Devices
                         type.GetCustomAttributes(typeof(RealtimeDeviceEventAttribute), false).Any())
                     .ToList();
 
+            // The filter by this device's sources, per event type and its source property.
+            var sourceFilters = recordTypeNames.ToDictionary(item => item, item =>
+                GetCriteriaFilterBySource(item.Name, ((RealtimeDeviceEventAttribute)item.GetCustomAttributes(typeof(RealtimeDeviceEventAttribute), false).First()).SourceName));
+
             // Takes one maximum of TimeUTC per event type, then the overall maximum. Types with no
             // rows give null, which Max skips. If every type gives null, the result is null.
             var timeOfLastRecord =
@@ -1754,7 +1758,7 @@ namespace TallaRen.Timex2.Shared.XPO.Source.Devices
                     .Select((item) => this.Session.Evaluate<Event1XPO>(
                         CriteriaOperator.Parse(String.Format("Max(<{0}>TimeUTC)", item.Name)),
                         new BinaryOperator("IsTimeValid", true)
-                        & GetCriteriaFilterBySource(item.Name, ((RealtimeDeviceEventAttribute)item.GetCustomAttributes(typeof(RealtimeDeviceEventAttribute), false).First()).SourceName)))
+                        & sourceFilters[item]))
                     .Max();
 
             if (timeOfLastRecord != null)
@@ -1770,7 +1774,7 @@ namespace TallaRen.Timex2.Shared.XPO.Source.Devices
                             new BinaryOperator(
                                 String.Format("<{0}>TimeUTC", item.Name),
                                 timeOfLastRecord)
-                            & GetCriteriaFilterBySource(item.Name, ((RealtimeDeviceEventAttribute)item.GetCustomAttributes(typeof(RealtimeDeviceEventAttribute), false).First()).SourceName)))
+                            & sourceFilters[item]))
                     .TimeSource;
             }
             else
