@@ -24,8 +24,7 @@ namespace TallaRen.GalnoRen.ZalmefenCommon
             try
             {
                 success = zip.OpenZip(archiveFilePath);
-                var filesCount = zip.Unzip(address);
-                return filesCount;
+                return zip.Unzip(address);
             }
             finally
             {
@@ -57,9 +56,7 @@ namespace TallaRen.GalnoRen.ZalmefenCommon
                 }
 
                 success = zip.AppendData(fileName, data);
-                byte[] ret = zip.WriteToMemory();
-
-                return ret;
+                return zip.WriteToMemory();
             }
             finally
             {
@@ -85,9 +82,7 @@ namespace TallaRen.GalnoRen.ZalmefenCommon
 
                 success = zip.OpenFromMemory(data);
                 // Throws NullReferenceException when the archive holds no entry with this name.
-                byte[] ret = zip.GetEntryByName(fileName).Inflate();
-
-                return ret;
+                return zip.GetEntryByName(fileName).Inflate();
             }
             finally
             {

@@ -19,7 +19,7 @@ namespace TallaRen.GalnoRen.ZalmefenCommon.DiscretOperation
             this.form = form;
         }
 
-        #region ILogger Members
+        #region ILogging Members
 
         public void LogTaskStart(string name, string category)
         {

@@ -95,14 +95,14 @@ namespace TallaRen.GalnoRen.ZalmefenCommon.DiscretOperation
             get { return executedItems; }
             set
             {
-                var lastProgress = executedItems;
+                var previousExecutedItems = executedItems;
                 executedItems = value;
                 ZalmefenLog.Session.WatchInt("Выполнено",executedItems);
                 // Percent is computed with integer division, so the grid refreshes only when the
                 // whole percent changes. With allItems = 200, going from 2 to 3 items stays at 1%
                 // and skips the refresh, while 3 to 4 moves to 2% and refreshes.
                 int newProgress = allItems == 0 ? 100 : executedItems * 100 / allItems;
-                int oldProgress = allItems == 0 ? 100 : lastProgress * 100 / allItems;
+                int oldProgress = allItems == 0 ? 100 : previousExecutedItems * 100 / allItems;
                 if (oldProgress != newProgress)
                     Form.RefreshGrid(newProgress);
             }
@@ -122,9 +122,9 @@ namespace TallaRen.GalnoRen.ZalmefenCommon.DiscretOperation
         public void AppendDetail(string text)
         {
             // Details keeps the whole text, but the form receives only the newly added line.
-            string newStr = text + Environment.NewLine;
-            Details += newStr;
-            Form.AppendDetail(this, newStr);
+            string addedLine = text + Environment.NewLine;
+            Details += addedLine;
+            Form.AppendDetail(this, addedLine);
         }
 
         private void progressBarControl_EditValueChanged(object sender, EventArgs e)

@@ -14,7 +14,7 @@ namespace TallaRen.GalnoRen.ZalmefenCommon.Support
         public static void CatchException(
            )
         {
-            AppDomain.CurrentDomain.UnhandledException += SimpleHandler;
+            AppDomain.CurrentDomain.UnhandledException += DomainUnhandledException;
             // Errors on the interface thread raise this event instead of the domain handler, so
             // both must be hooked to catch everything.
             Application.ThreadException += new ThreadExceptionEventHandler(ApplicationThreadException);
@@ -41,7 +41,7 @@ namespace TallaRen.GalnoRen.ZalmefenCommon.Support
             }
             catch( Exception exceptionNew )
             {
-                string strErrorMsg =
+                string errorMessage =
                     "Непредвиденная ситуация при работе программы: "
                     + exceptionNew
                     + " при обработке исключения "
@@ -49,7 +49,7 @@ namespace TallaRen.GalnoRen.ZalmefenCommon.Support
                     ;
 
                 MessageBox.Show(
-                    strErrorMsg,
+                    errorMessage,
                     Application.ProductName + " " + Application.ProductVersion,
                     MessageBoxButtons.OK,
                     MessageBoxIcon.Error
@@ -57,7 +57,7 @@ namespace TallaRen.GalnoRen.ZalmefenCommon.Support
             }
         }
 
-        static private void SimpleHandler(object sender, UnhandledExceptionEventArgs args)
+        static private void DomainUnhandledException(object sender, UnhandledExceptionEventArgs args)
         {
             OnException(
                 exception: args.ExceptionObject as Exception
