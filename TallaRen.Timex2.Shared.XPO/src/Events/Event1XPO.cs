@@ -72,7 +72,7 @@ namespace TallaRen.Timex2.Shared.XPO.Events
         [NonPersistent]
         public string ServerUTC2LocalWithTimeZoneOffset
         {
-            get { return GetTimeWithLocalOffsett(TimeServerUTC); }
+            get { return GetTimeWithLocalOffset(TimeServerUTC); }
         }
 
         [NonPersistent]
@@ -116,7 +116,7 @@ namespace TallaRen.Timex2.Shared.XPO.Events
             get
             {
                 DateTime timeUTC = TimeUTCV == null ? default(DateTime) : TimeUTCV.Value;
-                return GetTimeWithLocalOffsett(timeUTC);
+                return GetTimeWithLocalOffset(timeUTC);
             }
         }
 
@@ -178,14 +178,10 @@ namespace TallaRen.Timex2.Shared.XPO.Events
             TimeServerUTC = MsSqlWithTimeStampProvider.InsertServerBasedDate;
         }
 
-        // ReSharper disable RedundantNameQualifier
         protected static DateTime? GetRoundedDateTime(DateTime? time)
-        // ReSharper restore RedundantNameQualifier
         {
             // ReSharper disable PossibleInvalidOperationException
-            // ReSharper disable RedundantNameQualifier
             return time!=null ? new DateTime(time.Value.Year, time.Value.Month, time.Value.Day,
-            // ReSharper restore RedundantNameQualifier
                                             time.Value.Hour, time.Value.Minute, time.Value.Second,
                                             time.Value.Millisecond/10*10,
                                             time.Value.Kind)
@@ -224,11 +220,11 @@ namespace TallaRen.Timex2.Shared.XPO.Events
         /// zone. With the machine at UTC+3 and the event zone at UTC+5, the suffix is " (+2 ч)".
         /// There is no suffix when the two zones agree. TimeZone must not be null.
         /// </summary>
-        private string GetTimeWithLocalOffsett(DateTime utcTime)
+        private string GetTimeWithLocalOffset(DateTime utcTime)
         {
-            DateTime dt = System.TimeZone.CurrentTimeZone.ToLocalTime(utcTime);
-            TimeSpan timeSpan = TimeZone.ToThisTZ(utcTime) - dt;
-            return dt.ToString("dd.MM.yyyy HH:mm:ss") +
+            DateTime localTime = System.TimeZone.CurrentTimeZone.ToLocalTime(utcTime);
+            TimeSpan timeSpan = TimeZone.ToThisTZ(utcTime) - localTime;
+            return localTime.ToString("dd.MM.yyyy HH:mm:ss") +
                    (timeSpan.TotalHours>0 ? " (+" +timeSpan.Hours+" ч)" : timeSpan.TotalHours<0 ? " (" + timeSpan.Hours + " ч)" : "");
         }
     }

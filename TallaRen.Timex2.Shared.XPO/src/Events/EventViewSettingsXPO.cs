@@ -44,7 +44,7 @@ namespace TallaRen.Timex2.Shared.XPO.Events
         }
 
         //------------------------------------------------
-        static readonly ConditionalWeakTable<Session, List<EventViewSettingsXPO>> _dicSessionTypes = new ConditionalWeakTable<Session, List<EventViewSettingsXPO>>();
+        static readonly ConditionalWeakTable<Session, List<EventViewSettingsXPO>> _dicSessionSettings = new ConditionalWeakTable<Session, List<EventViewSettingsXPO>>();
 
         //-----------------------------------
         public static EventViewSettingsXPO GetByType(Session session, EventTypeXPO eventType)
@@ -52,7 +52,7 @@ namespace TallaRen.Timex2.Shared.XPO.Events
             // Settings are loaded once per session on first use and then reused. Rows created
             // later in the same session are not in the cached list.
             // The cache holds the session weakly, so it goes with the session.
-            List<EventViewSettingsXPO> settings = _dicSessionTypes.GetValue(session, s => new XPCollection<EventViewSettingsXPO>(s).ToList());
+            List<EventViewSettingsXPO> settings = _dicSessionSettings.GetValue(session, s => new XPCollection<EventViewSettingsXPO>(s).ToList());
 
             // Matches by reference, so eventType must be the instance from this same session.
             // Throws InvalidOperationException when no setting exists for the type.
