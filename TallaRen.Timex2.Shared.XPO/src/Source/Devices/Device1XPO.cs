@@ -587,7 +587,7 @@ namespace TallaRen.Timex2.Shared.XPO.Source.Devices
 
             set
             {
-                if (value == true)
+                if (value)
                 {
                     this.WOFailedID = 0;
                 }
@@ -610,7 +610,7 @@ namespace TallaRen.Timex2.Shared.XPO.Source.Devices
 
             set
             {
-                if (value == true)
+                if (value)
                 {
                     this.WOSiteCode = 0;
                 }
@@ -1617,7 +1617,7 @@ namespace TallaRen.Timex2.Shared.XPO.Source.Devices
                            .Any())
                 .ToList();
 
-            var gruppaKontrolnixTochek = 
+            var gruppiKontrolnixTochek = 
                 (new GruppiKontolnixTochekXpoCollection 
                  {
                      Session = this.Session
@@ -1630,7 +1630,7 @@ namespace TallaRen.Timex2.Shared.XPO.Source.Devices
                 .ToList();
 
             return new InOperator("OblastDostupa", oblastiDostupa)
-                 | new InOperator("GruppaKontrolnixTochek", gruppaKontrolnixTochek);
+                 | new InOperator("GruppaKontrolnixTochek", gruppiKontrolnixTochek);
         }
 
         /// <summary>
@@ -1640,7 +1640,7 @@ namespace TallaRen.Timex2.Shared.XPO.Source.Devices
         /// </summary>
         private CriteriaOperator GetCriteriaSkud()
         {
-            var pods = 
+            var urovniDostupa = 
                 (new UrovniDostupaXpoCollection 
                  {
                      Session = this.Session
@@ -1650,7 +1650,7 @@ namespace TallaRen.Timex2.Shared.XPO.Source.Devices
                            (pod) => this.PunktiDostupa.Contains(pod.PunktDostupa2)))
                 .ToList();
 
-            CriteriaOperator skud = new InOperator("UrovenDostupa", pods);
+            CriteriaOperator skud = new InOperator("UrovenDostupa", urovniDostupa);
 
             if (this.TypeInfo.FAvailableTA)
             {
@@ -1716,14 +1716,14 @@ namespace TallaRen.Timex2.Shared.XPO.Source.Devices
         /// </summary>
         private CriteriaOperator GetCriteriaFilterBySource(string typeName, string sourceFieldName)
         {
-            var filters =
+            var relatedSources =
                 new SourceXPO[] { this }
                 .Union(this.Sources())
                 .Union(this.LogicalLinks)
                 .Union(this.Vhodi)
                 .Union(this.Vihodi);
 
-            return filters.Aggregate(null as CriteriaOperator,
+            return relatedSources.Aggregate(null as CriteriaOperator,
                 (CriteriaOperator criteria, SourceXPO item) => criteria |
                 CriteriaOperator.Parse(
                     String.Format("<{0}> {1} == ?", typeName, sourceFieldName),
@@ -1737,24 +1737,24 @@ namespace TallaRen.Timex2.Shared.XPO.Source.Devices
         /// </summary>
         public DateTime GetLastRecordTime()
         {
-            var triggerType = typeof(Event1XPO);
+            var eventBaseType = typeof(Event1XPO);
 
-            var recordTypeNames =
-                Assembly.GetAssembly(triggerType)
+            var eventTypes =
+                Assembly.GetAssembly(eventBaseType)
                     .GetExportedTypes()
                     .Where((type) =>
-                        triggerType.IsAssignableFrom(type) &&
+                        eventBaseType.IsAssignableFrom(type) &&
                         type.GetCustomAttributes(typeof(RealtimeDeviceEventAttribute), false).Any())
                     .ToList();
 
             // The filter by this device's sources, per event type and its source property.
-            var sourceFilters = recordTypeNames.ToDictionary(item => item, item =>
+            var sourceFilters = eventTypes.ToDictionary(item => item, item =>
                 GetCriteriaFilterBySource(item.Name, ((RealtimeDeviceEventAttribute)item.GetCustomAttributes(typeof(RealtimeDeviceEventAttribute), false).First()).SourceName));
 
             // Takes one maximum of TimeUTC per event type, then the overall maximum. Types with no
             // rows give null, which Max skips. If every type gives null, the result is null.
             var timeOfLastRecord =
-                recordTypeNames
+                eventTypes
                     .Select((item) => this.Session.Evaluate<Event1XPO>(
                         CriteriaOperator.Parse(String.Format("Max(<{0}>TimeUTC)", item.Name)),
                         new BinaryOperator("IsTimeValid", true)
@@ -1769,7 +1769,7 @@ namespace TallaRen.Timex2.Shared.XPO.Source.Devices
                 return this.Session
                     .FindObject<Event1XPO>(
                         new BinaryOperator("IsTimeValid", true)
-                        & recordTypeNames.Aggregate(null as CriteriaOperator,
+                        & eventTypes.Aggregate(null as CriteriaOperator,
                             (CriteriaOperator criteria, Type item) => criteria |
                             new BinaryOperator(
                                 String.Format("<{0}>TimeUTC", item.Name),
@@ -1821,17 +1821,17 @@ namespace TallaRen.Timex2.Shared.XPO.Source.Devices
 
             this.Vhodi.CollectionChanged += (s, e) => 
             {
-                var newVhod = e.ChangedObject as VhodXPO;
+                var changedVhod = e.ChangedObject as VhodXPO;
                 switch (e.CollectionChangedType)
                 {
                     // Adding or removing an input sets UpdatedService. SubscribeOnVhodChanged
                     // unsubscribes first, so an input that is added again is handled only once.
                     case XPCollectionChangedType.AfterAdd:               
-                        this.SubscribeOnVhodChanged(newVhod);
+                        this.SubscribeOnVhodChanged(changedVhod);
                         this.UpdatedService = true;
                         break;
                     case XPCollectionChangedType.AfterRemove:
-                        newVhod.Changed -= this.OnVhodChanged;
+                        changedVhod.Changed -= this.OnVhodChanged;
                         this.UpdatedService = true;
                         break;
                 }
@@ -1851,8 +1851,8 @@ namespace TallaRen.Timex2.Shared.XPO.Source.Devices
             {
                 using (var uow = new TimexUnitOfWork())
                 {
-                    var uncommittedDevice = uow.GetObjectByKey<Device1XPO>(this.Oid);
-                    if (uncommittedDevice != null && uncommittedDevice.IsDeleted && !this.IsDeleted)
+                    var storedDevice = uow.GetObjectByKey<Device1XPO>(this.Oid);
+                    if (storedDevice != null && storedDevice.IsDeleted && !this.IsDeleted)
                     {
                         this.Delete();
                     }

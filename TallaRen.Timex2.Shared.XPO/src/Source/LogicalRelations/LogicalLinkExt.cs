@@ -38,9 +38,9 @@ namespace TallaRen.Timex2.Shared.XPO.Source.LogicalRelations
         /// Maps an event type ID to the controller's numeric event code; an ID not listed here
         /// throws, so every new event type needs a case.
         /// </summary>
-        private static int GetPullZkInEventType(string titleOfEvent, SourceXPO source)
+        private static int GetPullZkInEventType(string eventTypeId, SourceXPO source)
         {
-            switch (titleOfEvent)
+            switch (eventTypeId)
             {
                 case "DostupRazreshenEvent":
                     return 0;
@@ -95,7 +95,7 @@ namespace TallaRen.Timex2.Shared.XPO.Source.LogicalRelations
                         return (source as VhodXPO).TipVhoda == VhodXPO.EnterType.NormallyOpen ? 220 : 221;
                     return 220;
                 default:
-                    throw new System.Exception(string.Format("Код события {0} не найден", titleOfEvent));
+                    throw new System.Exception(string.Format("Код события {0} не найден", eventTypeId));
             }
         }
 

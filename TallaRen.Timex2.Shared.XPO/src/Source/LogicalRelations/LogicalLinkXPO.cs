@@ -16,7 +16,7 @@ namespace TallaRen.Timex2.Shared.XPO.Source.LogicalRelations
     {
         ActionType actionType;
         Device1XPO device;
-        TallaRen.Timex2.Shared.XPO.Events.EventTypeXPO inEventType;
+        EventTypeXPO inEventType;
         SourceXPO input;
         int outTime;
         SourceXPO output;
@@ -44,7 +44,7 @@ namespace TallaRen.Timex2.Shared.XPO.Source.LogicalRelations
                 SetPropertyValue("Input", ref input, value);
             }
         }
-        public TallaRen.Timex2.Shared.XPO.Events.EventTypeXPO InEventType
+        public EventTypeXPO InEventType
         {
             get { return inEventType; }
             set

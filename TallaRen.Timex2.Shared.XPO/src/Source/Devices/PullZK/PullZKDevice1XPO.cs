@@ -78,7 +78,7 @@ namespace TallaRen.Timex2.Shared.XPO.Source.Devices.PullZK
     {
       // The second half of the list holds the other direction. With 8 points, door 2 and
       // inOutState 1 finds Door 6. First throws when nothing matches.
-      return PullZKTochkiRegistracii.First(pd => pd.Door == door + (inOutState == 0 ? 0 : PullZKTochkiRegistracii.Count() / 2));
+      return PullZKTochkiRegistracii.First(tochka => tochka.Door == door + (inOutState == 0 ? 0 : PullZKTochkiRegistracii.Count() / 2));
     }
 
     public override IEnumerable<TochkaRegistraciiXPO> GetTochkiRegistracii()

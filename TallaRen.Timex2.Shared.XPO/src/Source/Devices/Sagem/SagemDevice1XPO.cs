@@ -59,7 +59,7 @@ namespace TallaRen.Timex2.Shared.XPO.Source.Devices.Sagem {
 
         public override List<SourceXPO> Sources()
         {
-            return new List<SourceXPO>(GetTochkiRegistracii().Cast<SourceXPO>());
+            return new List<SourceXPO>(GetTochkiRegistracii());
         }
 
         public override string ToString()
