@@ -27,8 +27,7 @@ namespace TallaRen.Timex2.Shared.XPO
         /// </summary>
         public static String ToFPEngineVersion(this FingerPrintXPO.EType eType )
         {
-            var type = eType;
-            switch (type)
+            switch (eType)
             {
                 case FingerPrintXPO.EType.ZK9:
                     return "9";

@@ -784,15 +784,15 @@ namespace TallaRen.Timex2.Shared.XPO
         {
             // An employer pending save blocks a value only when its key has a value and equals it.
             // Null keys never block anything.
-            Func<int, Func<EmployerXPO, long?>, bool> isFreePinAtSavedObjects = (inPin, empId) => Session.GetObjectsToSave().OfType<EmployerXPO>().All(emp => empId(emp) != inPin || !empId(emp).HasValue);
+            Func<int, Func<EmployerXPO, long?>, bool> isFreeInObjectsToSave = (key, keyOf) => Session.GetObjectsToSave().OfType<EmployerXPO>().All(emp => keyOf(emp) != key || !keyOf(emp).HasValue);
             // The integer is appended to the query text, and a COUNT of zero means no stored row
             // uses the value.
-            Func<int, string, bool> isFreePinAtDatabase = (inPin, scalar) => Convert.ToInt32(Session.ExecuteScalar(scalar + inPin)) == 0;
+            Func<int, string, bool> isFreeInDatabase = (key, countQuery) => Convert.ToInt32(Session.ExecuteScalar(countQuery + key)) == 0;
 
-            var isPinFree = new Func<int, bool>(inPin => isFreePinAtSavedObjects(inPin, emp => emp.Pin) && isFreePinAtDatabase(inPin, "SELECT COUNT(*) FROM EmployerXPO WHERE Pin = "));
+            var isPinFree = new Func<int, bool>(inPin => isFreeInObjectsToSave(inPin, emp => emp.Pin) && isFreeInDatabase(inPin, "SELECT COUNT(*) FROM EmployerXPO WHERE Pin = "));
             // This dereferences SagemProps of every pending employer and of this one, so
             // SagemProps has to exist before it is called.
-            var isSagemIdFree = new Func<int, bool>(inSagemId => isFreePinAtSavedObjects(inSagemId, emp => emp.SagemProps.ID) && isFreePinAtDatabase(inSagemId, "SELECT COUNT(*) FROM SagemEmpProperties WHERE ID = "));
+            var isSagemIdFree = new Func<int, bool>(inSagemId => isFreeInObjectsToSave(inSagemId, emp => emp.SagemProps.ID) && isFreeInDatabase(inSagemId, "SELECT COUNT(*) FROM SagemEmpProperties WHERE ID = "));
 
             // Each pass draws one new value. A key already set is not checked again, so a later
             // draw cannot overwrite it.

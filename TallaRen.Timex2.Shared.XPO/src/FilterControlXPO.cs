@@ -253,8 +253,7 @@ namespace TallaRen.Timex2.Shared.XPO
             // millisecond. Example: DateFrom on day D at 00:00 and TimeFrom at 08:30:15.250 give D
             // at 08:30:15.250. The result has DateTimeKind.Unspecified.
             get { 
-                var date = DateFrom;
-                return new DateTime(date.Year, DateFrom.Month, DateFrom.Day, TimeFrom.Hour, TimeFrom.Minute, TimeFrom.Second, TimeFrom.Millisecond);    
+                return new DateTime(DateFrom.Year, DateFrom.Month, DateFrom.Day, TimeFrom.Hour, TimeFrom.Minute, TimeFrom.Second, TimeFrom.Millisecond);    
             }
         }
 
@@ -265,8 +264,7 @@ namespace TallaRen.Timex2.Shared.XPO
         public DateTime SavedDateTimeTo
         {
             get { 
-                var date = DateTo;
-                return new DateTime(date.Year, DateTo.Month, DateTo.Day, TimeTo.Hour, TimeTo.Minute, TimeTo.Second, TimeTo.Millisecond);    
+                return new DateTime(DateTo.Year, DateTo.Month, DateTo.Day, TimeTo.Hour, TimeTo.Minute, TimeTo.Second, TimeTo.Millisecond);    
             }
         }
 

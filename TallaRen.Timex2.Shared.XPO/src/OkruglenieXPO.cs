@@ -35,8 +35,8 @@ namespace TallaRen.Timex2.Shared.XPO {
 			if (RoundTo == 0)
 				return time;
 
-			int report = Convert.ToInt32(time.TotalMinutes) % RoundTo;
-			return TimeSpan.FromMinutes(Convert.ToInt32((report == 0 || report < startMinute ? time.Subtract(new TimeSpan(0, report, 0)) : time.Add(new TimeSpan(0, RoundTo - report, 0))).TotalMinutes));
+			int remainder = Convert.ToInt32(time.TotalMinutes) % RoundTo;
+			return TimeSpan.FromMinutes(Convert.ToInt32((remainder == 0 || remainder < startMinute ? time.Subtract(new TimeSpan(0, remainder, 0)) : time.Add(new TimeSpan(0, RoundTo - remainder, 0))).TotalMinutes));
 		}
 
 		public override string ToString() { return RoundTo.ToString(System.Globalization.CultureInfo.InvariantCulture); }

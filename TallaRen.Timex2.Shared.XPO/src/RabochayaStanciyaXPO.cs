@@ -126,29 +126,28 @@ namespace TallaRen.Timex2.Shared.XPO
                 return result;
             // Grants full control to the world SID so processes running under other accounts can
             // open the same mutex instead of failing on access.
-            MutexSecurity ms = new MutexSecurity();
-            ms.AddAccessRule(
+            MutexSecurity mutexSecurity = new MutexSecurity();
+            mutexSecurity.AddAccessRule(
             new MutexAccessRule(new SecurityIdentifier(WellKnownSidType.WorldSid, null),
             MutexRights.FullControl, AccessControlType.Allow));
-            bool doesNotExist;
+            bool createdNew;
             // The "Global\" prefix makes the mutex machine-wide, so processes in every logon session
             // of this computer wait on each other.
-            Mutex createComputerMutex = new Mutex(false, @"Global\" + SharedStatic.ComputerName, out doesNotExist,
-                                         ms);
+            Mutex createComputerMutex = new Mutex(false, @"Global\" + SharedStatic.ComputerName, out createdNew,
+                                         mutexSecurity);
             try
             {
                 // Waits without a timeout; if another process holds the mutex, this call blocks
                 // until that process releases it.
                 createComputerMutex.WaitOne();
-                RabochayaStanciyaXPO r = Find(uow, SharedStatic.ComputerName);
+                result = Find(uow, SharedStatic.ComputerName);
 
-                if (r == null)
+                if (result == null)
                 {
                     // Name and ComputerName both start as the computer name, and the source type
                     // is looked up from the RabStanciya kind.
-                    r = new RabochayaStanciyaXPO(uow) { Name = SharedStatic.ComputerName, ComputerName = SharedStatic.ComputerName, SourceType = SourceTypeXPO.FindType(uow, SourceTypeXPO.eType.RabStanciya) };
+                    result = new RabochayaStanciyaXPO(uow) { Name = SharedStatic.ComputerName, ComputerName = SharedStatic.ComputerName, SourceType = SourceTypeXPO.FindType(uow, SourceTypeXPO.eType.RabStanciya) };
                 }
-                result = r;
 
                 // Commits while the mutex is still held, so the next process to acquire it finds
                 // the row already saved.

@@ -20,25 +20,25 @@ namespace TallaRen.Timex2.Shared.CommonClasses
             // Builds a three-part hint in display order: bold title, indented body, then a second
             // title item used as the footer.
             SuperToolTip superToolTip = new SuperToolTip();
-            ToolTipTitleItem toolTipTitleItem1 = new ToolTipTitleItem();
-            ToolTipItem toolTipItem1 = new ToolTipItem();
-            ToolTipTitleItem toolTipTitleItem2 = new ToolTipTitleItem();
+            ToolTipTitleItem titleItem = new ToolTipTitleItem();
+            ToolTipItem contentItem = new ToolTipItem();
+            ToolTipTitleItem footerItem = new ToolTipTitleItem();
 
-            toolTipTitleItem1.Text = title;
+            titleItem.Text = title;
 
-            toolTipItem1.LeftIndent = 6;
-            toolTipItem1.Text = content;
+            contentItem.LeftIndent = 6;
+            contentItem.Text = content;
 
             // The footer shares the body's indent of 6 so both lines align under the title.
-            toolTipTitleItem2.LeftIndent = 6;
-            toolTipTitleItem2.Text = footer;
+            footerItem.LeftIndent = 6;
+            footerItem.Text = footer;
 
 
             // Items render in the order added, so title, content and footer must be added in this
             // sequence.
-            superToolTip.Items.Add(toolTipTitleItem1);
-            superToolTip.Items.Add(toolTipItem1);
-            superToolTip.Items.Add(toolTipTitleItem2);
+            superToolTip.Items.Add(titleItem);
+            superToolTip.Items.Add(contentItem);
+            superToolTip.Items.Add(footerItem);
             #endregion
        
             return superToolTip;
