@@ -14,8 +14,8 @@ using TallaRen.GalnoRen.ZalmefenCommon.Support;
 
 namespace Example
 {
-    // Calls each job of the two libraries as a caller would and prints what it returns.
-    // Jobs 6 to 20 (the Timex2 model) are in Timex.cs.
+    // Calls each part of the two libraries as a caller would and prints what it returns.
+    // The Timex2 model calls are in Timex.cs.
     internal static partial class Program
     {
         static int failures;
@@ -25,41 +25,41 @@ namespace Example
         static int Main(string[] args)
         {
             show = args.Length > 0;
-            // Jobs 18 and 19 write the Timex key (language, connection); it is removed at the end unless it was there before.
+            // The interface texts and the membership provider write the Timex key (language, connection); it is removed at the end unless it was there before.
             const string timexKey = @"Software\TallaRen\Timex";
             bool hadTimexKey;
             using (var key = Registry.CurrentUser.OpenSubKey(timexKey)) hadTimexKey = key != null;
-            Job(1, "archives", Archives);
-            Job(2, "connection settings", Connection);
-            Job(3, "progress form", Progress);
-            Job(4, "crash report", Crash);
-            Job(5, "logging", Logging);
+            Run("archives", Archives);
+            Run("connection settings", Connection);
+            Run("progress form", Progress);
+            Run("crash report", Crash);
+            Run("logging", Logging);
             Seed();
-            Job(6, "persist/find/reload", Persist);
-            Job(7, "events", Events);
-            Job(8, "event types/filters/view", EventTypes);
-            Job(9, "operator settings", OperatorSettings);
-            Job(10, "devices", Devices);
-            Job(11, "employees for terminal", EmpsForTerminal);
-            Job(12, "employee record", Employee);
-            Job(13, "worktime events", Worktime);
-            Job(14, "logical links", Links);
-            Job(15, "operations", Operations);
-            Job(16, "workstations/services", Workstations);
-            Job(17, "layouts/rounding/settings", Layouts);
-            Job(18, "interface texts", Texts);
-            Job(19, "membership", Membership);
-            Job(20, "UI helpers", UiHelpers);
+            Run("persist/find/reload", Persist);
+            Run("events", Events);
+            Run("event types/filters/view", EventTypes);
+            Run("operator settings", OperatorSettings);
+            Run("devices", Devices);
+            Run("employees for terminal", EmpsForTerminal);
+            Run("employee record", Employee);
+            Run("worktime events", Worktime);
+            Run("logical links", Links);
+            Run("operations", Operations);
+            Run("workstations/services", Workstations);
+            Run("layouts/rounding/settings", Layouts);
+            Run("interface texts", Texts);
+            Run("membership", Membership);
+            Run("UI helpers", UiHelpers);
             if (!hadTimexKey) Registry.CurrentUser.DeleteSubKeyTree(timexKey, false);
             return failures == 0 ? 0 : 1;
         }
 
-        static void Job(int number, string name, Func<string> job)
+        static void Run(string name, Func<string> call)
         {
             string result;
-            try { result = job(); }
+            try { result = call(); }
             catch (Exception ex) { failures++; result = "FAILED " + ex; }
-            Console.WriteLine("job {0} {1}: {2}", number, name, result);
+            Console.WriteLine("{0}: {1}", name, result);
         }
 
         static string Archives()

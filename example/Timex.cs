@@ -29,7 +29,7 @@ using TallaRen.Timex2.Shared.XPO.Source.VhodiVihodi;
 
 namespace Example
 {
-    // Jobs 6 to 20: the Timex2 model on the in-memory XPO store, each job in its own unit of work.
+    // The Timex2 model on the in-memory XPO store, each part in its own unit of work.
     internal static partial class Program
     {
         static int zkOid, pullOid, sagemOid, operatorOid, ivanovOid;
@@ -317,7 +317,7 @@ namespace Example
                 var areas = new OblastiXpoCollection { Session = uow };
                 areas.Reload();
                 return $"tool tip [{string.Join("|", tip.Items.Select(i => i.Text + "@" + i.LeftIndent))}]; ValidateData AllowNext {allowed}; "
-                    + $"reloaded {categories.Count} categories, {areas.Count} areas; ColorValueConverter is internal (job 8 colour goes through it)";
+                    + $"reloaded {categories.Count} categories, {areas.Count} areas; ColorValueConverter is internal (the event view colour goes through it)";
             }
         }
     }

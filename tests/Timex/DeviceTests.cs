@@ -38,7 +38,7 @@ namespace Tests.Timex
             return dev;
         }
 
-        // Job 10: a ZK terminal built by Init and read back with its sources and defaults.
+        // A ZK terminal built by Init and read back with its sources and defaults.
         [Fact]
         public void ZkDeviceInitCreatesItsPointsAndReaders()
         {
@@ -229,7 +229,7 @@ namespace Tests.Timex
                     .Select(e => e.LastName).Where(n => n.StartsWith(prefix)).Select(n => n.Substring(prefix.Length)).OrderBy(n => n).ToArray();
         }
 
-        // Job 11: employees by access level on the device's doors or by work area on its points.
+        // Employees by access level on the device's doors or by work area on its points.
         [Fact]
         public void TerminalGetsEmployeesByLevelOrWorkArea()
         {
@@ -313,7 +313,7 @@ namespace Tests.Timex
             Assert.Equal(new[] { "pullCard" }, EmpsOnTerminal(pullOid, p));
         }
 
-        // Job 14: a logical link's controller line, following its input's contact type.
+        // A logical link's controller line, following its input's contact type.
         [Fact]
         public void LogicalLinkGivesItsPullZkLine()
         {

@@ -10,7 +10,7 @@ namespace Tests.Timex
     {
         public EmployerTests() { TimexData.EnsureRows(); }
 
-        // Job 12: defaults of a new record, names, schedule and absence by date, save stamp.
+        // Defaults of a new record, names, schedule and absence by date, save stamp.
         [Fact]
         public void NewEmployeeGetsDefaultsAndAnswersByDate()
         {

@@ -23,7 +23,7 @@ namespace Tests.Timex
                 .SetTZAndTimeInTZ(TimexData.Yekaterinburg(uow), new DateTime(2020, 1, 1, 10, 0, 0));
         }
 
-        // Job 7: an access event stored with its zone and read back with its derived texts; only
+        // An access event stored with its zone and read back with its derived texts; only
         // realtime events are in RealtimeEventCollection.
         [Fact]
         public void AccessEventKeepsItsZoneTimeAndDescribesItself()
@@ -105,7 +105,7 @@ namespace Tests.Timex
             }
         }
 
-        // Job 13: the worktime event made for an employee passing a registration point.
+        // The worktime event made for an employee passing a registration point.
         [Fact]
         public void WorktimeEventIsCreatedFromTheEmployeesAreaAndControlGroup()
         {

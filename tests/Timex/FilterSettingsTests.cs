@@ -14,7 +14,7 @@ namespace Tests.Timex
     {
         public FilterSettingsTests() { TimexData.EnsureRows(); }
 
-        // Job 8: event types by ID, the default filter set, view settings per type.
+        // Event types by ID, the default filter set, view settings per type.
         [Fact]
         public void EventTypesFiltersAndViewSettingsAreFound()
         {
@@ -61,7 +61,7 @@ namespace Tests.Timex
             }
         }
 
-        // Job 9: operator settings defaults and the by-name look-ups; saved filter period.
+        // Operator settings defaults and the by-name look-ups; saved filter period.
         [Fact]
         public void OperatorSettingsGiveTheirFiltersAndCategoriesByName()
         {

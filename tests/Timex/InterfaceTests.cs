@@ -37,7 +37,7 @@ namespace Tests.Timex
             }
         }
 
-        // Job 18: texts from the embedded resources, the language code in the registry, display names.
+        // Texts from the embedded resources, the language code in the registry, display names.
         [Fact]
         public void TextsLanguageCodeAndDisplayNames()
         {
@@ -57,7 +57,7 @@ namespace Tests.Timex
             Assert.DoesNotContain(displayNames, t => t.Item1 == "LastName");
         }
 
-        // Job 19: Initialize points the provider at the Timex database kept in the registry.
+        // Initialize points the provider at the Timex database kept in the registry.
         [Fact]
         public void MembershipProviderUsesTheTimexConnection()
         {
@@ -78,7 +78,7 @@ namespace Tests.Timex
             protected override bool AllowNext { get { return Allow; } }
         }
 
-        // Job 20: a reloaded zone list shows the registration points as stored, without those
+        // A reloaded zone list shows the registration points as stored, without those
         // deleted and with those added elsewhere.
         [Fact]
         public void ZoneReloadShowsTheStoredPoints()
@@ -112,7 +112,7 @@ namespace Tests.Timex
             }
         }
 
-        // Job 20: tool tip, wizard page validation, colour stored and read back, collection reload.
+        // Tool tip, wizard page validation, colour stored and read back, collection reload.
         [Fact]
         public void UiHelpersAndCollectionReload()
         {

@@ -9,7 +9,7 @@ namespace Tests.Timex
 {
     public class ModelStoreTests
     {
-        // Job 6: create, commit, find by criteria and by key, follow an association, delete.
+        // Create, commit, find by criteria and by key, follow an association, delete.
         [Fact]
         public void ObjectsSurviveAUnitOfWorkAndCanBeFoundAndDeleted()
         {

@@ -15,7 +15,7 @@ namespace Tests.Timex
     {
         public OperationServiceTests() { TimexData.EnsureRows(); }
 
-        // Job 15: a new operation is Created, stamped at insert, named and detailed by its type.
+        // A new operation is Created, stamped at insert, named and detailed by its type.
         [Fact]
         public void OperationStartsCreatedAndIsDescribedByItsType()
         {
@@ -85,7 +85,7 @@ namespace Tests.Timex
             Assert.True(T.SetNormalDoorState.RemoveIfDuplicated());
         }
 
-        // Job 16: one workstation per computer, its service's colour and name.
+        // One workstation per computer, its service's colour and name.
         [Fact]
         public void WorkstationIsCreatedOnceAndItsServiceShowsItsState()
         {

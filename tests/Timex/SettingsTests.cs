@@ -7,7 +7,7 @@ namespace Tests.Timex
 {
     public class SettingsTests
     {
-        // Job 17: report layouts by name, rounding, general settings, fingerprint engine versions.
+        // Report layouts by name, rounding, general settings, fingerprint engine versions.
         [Fact]
         public void LayoutsRoundingAndSettingsWork()
         {
